@@ -10,6 +10,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
@@ -27,6 +28,7 @@ using System.Transactions;
 using System.Windows.Forms;
 using Velopack;
 using TokenResponse = DorleFen.BirokratSyncAgent.ResponseDTOs.TokenResponse;
+using Country = DorleFen.BirokratSyncAgent.BirokratDTOs.Country;
 
 namespace DorleFen.BirokratSyncAgent
 {
@@ -37,7 +39,7 @@ namespace DorleFen.BirokratSyncAgent
         /// Each view is a docked panel, and the current one is brought to the front. The form also
         /// passes itself to BusinessPartnerCreator so that creator can make requests.
         /// </summary>
-        private const string ServerUrl = "https://api.dorlefen.example/";
+        private static readonly string ServerUrl = ConfigurationManager.AppSettings["ServerUrl"];
 
         private readonly HttpClient _client;
         private readonly string _currentVersion;
@@ -146,7 +148,7 @@ namespace DorleFen.BirokratSyncAgent
             InitializeComponent();
 
             _client = new HttpClient();
-            _updateManager = new UpdateManager("https://cdn.dorlefen.example/birokrat-sync-agent");
+            _updateManager = new UpdateManager(ConfigurationManager.AppSettings["UpdateFeedUrl"]);
             // When Velopack reports no current version, this stays null and requests are sent
             // without the X-Client-Version header.
             _currentVersion = _updateManager.CurrentVersion?.ToNormalizedString();
@@ -282,7 +284,7 @@ namespace DorleFen.BirokratSyncAgent
             // logouts, logins and refreshes reuse its endpoints.
             if (_discoveryDocument == null)
             {
-                _discoveryDocument = await _client.GetDiscoveryDocumentAsync("https://idp.dorlefen.example/realms/users/.well-known/openid-configuration");
+                _discoveryDocument = await _client.GetDiscoveryDocumentAsync(ConfigurationManager.AppSettings["DiscoveryDocumentUrl"]);
             }
 
             SuspendLayout();
@@ -1487,7 +1489,7 @@ namespace DorleFen.BirokratSyncAgent
                     .Where(x => x.Number == invoiceNumber)
                     .Set(x => x.PlacanoSIT, amountPaid)
                     .Set(x => x.Vneseno, amountPaid)
-                    .Set(invoice => invoice.DatePaid, invoice => invoice.Balance == amountPaid ? maxDate : null)
+                    .Set(invoice => invoice.DatePaid, invoice => invoice.Znesek == amountPaid ? maxDate : null)
                     .Update();
             }
         }

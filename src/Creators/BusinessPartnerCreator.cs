@@ -167,7 +167,7 @@ namespace DorleFen.BirokratSyncAgent.Creators
                     EndPoint = $"licenses/{license.Id}/integrations/birokrat/client/partners/{businessPartnerData.Id}/update_code/",
                     RequestMethod = "POST",
                     RequestBody = "{\"code\": \"" + partner.Code + "\"}"
-                }, dataLogger: false);
+                });
             }
         }
 

@@ -6,6 +6,7 @@ using DorleFen.BirokratSyncAgent.DatabaseAccess;
 using DorleFen.BirokratSyncAgent.Helpers;
 using DorleFen.BirokratSyncAgent.Interfaces;
 using DorleFen.BirokratSyncAgent.ResponseDTOs;
+using Country = DorleFen.BirokratSyncAgent.BirokratDTOs.Country;
 
 namespace DorleFen.BirokratSyncAgent.Creators
 {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using LinqToDB;
 using DorleFen.BirokratSyncAgent.BirokratDTOs;
 using DorleFen.BirokratSyncAgent.DatabaseAccess;
 using DorleFen.BirokratSyncAgent.Helpers;

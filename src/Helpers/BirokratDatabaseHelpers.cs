@@ -12,7 +12,7 @@ namespace DorleFen.BirokratSyncAgent.Helpers
         /// Finds the local country whose ISO code equals any of the alpha-2, alpha-3 or numeric
         /// codes.
         /// </summary>
-        public static Country GetCountry(IDataContext db, ResponseDTOs.Country countryData)
+        public static Country GetCountry(this IDataContext db, ResponseDTOs.Country countryData)
         {
             var country = db.GetTable<Country>()
                 .FirstOrDefault(x => x.IsoCode == countryData.Alpha2Code

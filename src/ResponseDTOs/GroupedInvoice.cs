@@ -59,13 +59,13 @@ namespace DorleFen.BirokratSyncAgent.ResponseDTOs
 		public string SupplyType { get; set; }
 		
 		/// <summary>
-		/// With a getter only, the serializer cannot set it, so it stays null after
-		/// deserialization.
+		/// The country whose VAT applies, used by the OSS supply type.
 		/// </summary>
 		[DataMember(Name = "vat_country", IsRequired = true)]
 		public Country VatCountry
 		{ 
 			get; 
+			set;
 		}
 
 		[DataMember(Name = "invoice_items", IsRequired = true)]

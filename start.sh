@@ -1,0 +1,25 @@
+#!/usr/bin/env bash
+# Builds the program and starts it on this machine's stand-ins (see README.md): the PostgreSQL
+# databases, the DorleFen service and sign-in server, and the browser. The program runs from
+# run/app, in the folder run/, under Xvfb when no DISPLAY is set.
+set -eu
+cd "$(dirname "$0")"
+dotnet build BirokratSyncAgent.slnx -nologo -v q
+stubs/db/start-db.sh >/dev/null
+stubs/start-server.sh
+rm -rf run/app
+mkdir -p run/app
+cp -r src/bin/Debug/net48/. run/app/
+cp -n stubs/SqlServerOnPostgres/bin/Debug/net48/*.dll run/app/
+cp stubs/run/BirokratSyncAgent.exe.config run/app/
+stubs/facade/build.sh run/app
+stubs/browser.sh run
+export PATH="$PWD/stubs/bin:$PATH" MONO_IOMAP=all
+if [ -z "${DISPLAY:-}" ]; then
+  export DISPLAY=:99
+  pgrep -x Xvfb >/dev/null || { Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 & sleep 1; }
+  echo "No DISPLAY was set: the window is on Xvfb's $DISPLAY (import -display $DISPLAY -window root shot.png)."
+fi
+echo "SQL server name for the prompt: 127.0.0.1,55432"
+cd run
+exec mono app/BirokratSyncAgent.exe

@@ -1,6 +1,5 @@
 using System.Drawing;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -11,14 +10,14 @@ namespace DorleFen.BirokratSyncAgent.Tests
         [Fact]
         public void TheWindowIsBuiltWithItsIconAndToolbarImages()
         {
-            using (var form = Window.Open())
+            using (var window = new RunningWindow())
             {
-                var toolStrip = (ToolStrip)typeof(Form1).GetField("toolStrip1", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                var toolStrip = window.Get<ToolStrip>("toolStrip1");
 
-                Assert.Equal(new Size(16, 16), form.Icon.Size);
+                Assert.Equal(new Size(16, 16), window.Form.Icon.Size);
                 Assert.Equal(new[] { "Pomoč", "Zamenjava licence", "Zamenjava poslovnega leta", "Odjava" },
                     toolStrip.Items.OfType<ToolStripItem>().Where(x => x.Image != null).Select(x => x.Text));
-                Assert.Contains(form.Controls.Find("button4", true), x => x.Text == "PRIJAVA");
+                Assert.Contains(window.Form.Controls.Find("button4", true), x => x.Text == "PRIJAVA");
             }
         }
     }

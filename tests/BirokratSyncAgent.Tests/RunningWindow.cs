@@ -1,0 +1,161 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Velopack;
+
+namespace DorleFen.BirokratSyncAgent.Tests
+{
+    /// <summary>
+    /// The program's window, on one thread with a message loop that serves every test as
+    /// Program.Main's serves the program, after Velopack, against the stand-ins whose addresses
+    /// the tests' .config names.
+    /// </summary>
+    public sealed class RunningWindow : IDisposable
+    {
+        public const string Service = "http://127.0.0.1:55480/";
+        private const BindingFlags Members = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+        private static readonly HttpClient Http = new HttpClient();
+        private static readonly Control Loop;
+        private static Exception _error;
+
+        static RunningWindow()
+        {
+            VelopackApp.Build().Run();
+            // Debian's Mono starts the verification address as a file: put the browser stand-in there.
+            Process.Start("bash", $"\"{TestDatabases.RepositoryRoot}/stubs/browser.sh\" \"{Environment.CurrentDirectory}\"").WaitForExit();
+            var ready = new ManualResetEventSlim();
+            Control loop = null;
+            var thread = new Thread(() =>
+            {
+                Application.ThreadException += (sender, e) => _error = e.Exception;
+                loop = new Control();
+                loop.CreateControl();
+                ready.Set();
+                Application.Run();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.IsBackground = true;
+            thread.Start();
+            ready.Wait();
+            Loop = loop;
+        }
+
+        public RunningWindow()
+        {
+            _error = null;
+            Loop.Invoke(new Action(() =>
+            {
+                Form = new Form1();
+                Form.Show();
+            }));
+        }
+
+        public Form1 Form { get; private set; }
+
+        /// <summary>
+        /// The folder above the program's, where it keeps its token and SQL server name.
+        /// </summary>
+        public static string StateFolder => Path.GetDirectoryName(Path.GetDirectoryName(typeof(Form1).Assembly.Location));
+
+        public static string TokenFile => Path.Combine(StateFolder, "token_response.json");
+
+        public static string SqlServerFile => Path.Combine(StateFolder, "sql_server_name.txt");
+
+        public T Get<T>(string field) => (T)OnWindow(() => typeof(Form1).GetField(field, Members).GetValue(Form));
+
+        /// <summary>
+        /// Runs the event handler from the message loop, as a click would, without waiting for it.
+        /// </summary>
+        public void Raise(string handler, params object[] args) => Form.BeginInvoke(new Action(() => typeof(Form1).GetMethod(handler, Members).Invoke(Form, args)));
+
+        public void Click(string handler) => Raise(handler, null, EventArgs.Empty);
+
+        public object OnWindow(Func<object> action) => Form.Invoke(action);
+
+        /// <summary>
+        /// Double clicks the list box's entry, as a person would.
+        /// </summary>
+        public void DoubleClick(string listBox, string handler, int index)
+        {
+            var box = Get<ListBox>(listBox);
+            var place = (System.Drawing.Rectangle)OnWindow(() => box.GetItemRectangle(index));
+            Raise(handler, box, new MouseEventArgs(MouseButtons.Left, 2, place.X + 2, place.Y + 2, 0));
+        }
+
+        public void WaitFor(Func<bool> condition, int seconds = 60)
+        {
+            var until = DateTime.Now.AddSeconds(seconds);
+            while (DateTime.Now < until)
+            {
+                if (_error != null)
+                {
+                    throw new Exception("The window failed: " + _error.Message, _error);
+                }
+
+                if ((bool)OnWindow(() => condition()))
+                {
+                    return;
+                }
+
+                Thread.Sleep(100);
+            }
+
+            throw new TimeoutException("The window did not get there in time; its title is " + OnWindow(() => Form.Text));
+        }
+
+        public List<string> Items(string listBox) => Get<ListBox>(listBox).Items.Cast<object>().Select(x => x.ToString()).ToList();
+
+        public void Dispose()
+        {
+            OnWindow(() => { Form.Close(); Form.Dispose(); return null; });
+        }
+
+        /// <summary>
+        /// Signs in on the stand-in as the user, the way a device would, and stores the token
+        /// where the program reads it.
+        /// </summary>
+        public static void StoreToken(string username)
+        {
+            var device = Post("realms/users/device_authorization", new Dictionary<string, string>());
+            Http.GetAsync($"{device["verification_uri_complete"]}&username={username}").Result.EnsureSuccessStatusCode();
+            var token = Post("realms/users/token", new Dictionary<string, string>
+            {
+                ["grant_type"] = "urn:ietf:params:oauth:grant-type:device_code",
+                ["device_code"] = (string)device["device_code"],
+            });
+            File.WriteAllText(TokenFile, token.ToString());
+        }
+
+        private static JObject Post(string path, Dictionary<string, string> form) =>
+            JObject.Parse(Http.PostAsync(Service + path, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result);
+
+        /// <summary>
+        /// The stand-in service back at its data file, with nothing received.
+        /// </summary>
+        public static void ResetService() => Http.PostAsync(Service + "stub/reset", null).Result.EnsureSuccessStatusCode();
+
+        public static void ExpireAccessTokens() => Http.PostAsync(Service + "stub/expire", null).Result.EnsureSuccessStatusCode();
+
+        public static JObject Record() => JObject.Parse(Http.GetStringAsync(Service + "stub/record").Result);
+
+        public static void UseSqlServer(string name)
+        {
+            if (name == null)
+            {
+                File.Delete(SqlServerFile);
+            }
+            else
+            {
+                File.WriteAllText(SqlServerFile, name);
+            }
+        }
+    }
+}

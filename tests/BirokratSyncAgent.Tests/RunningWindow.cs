@@ -78,6 +78,16 @@ namespace DorleFen.BirokratSyncAgent.Tests
 
         public void Click(string handler) => Raise(handler, null, EventArgs.Empty);
 
+        /// <summary>
+        /// Runs one of the window's own tasks on its message loop, and waits for it to end.
+        /// </summary>
+        public void Run(string method, params object[] args)
+        {
+            var task = (System.Threading.Tasks.Task)OnWindow(() => typeof(Form1).GetMethod(method, Members).Invoke(Form, args));
+            WaitFor(() => task.IsCompleted, 120);
+            task.GetAwaiter().GetResult();
+        }
+
         public object OnWindow(Func<object> action) => Form.Invoke(action);
 
         /// <summary>

@@ -23,3 +23,8 @@ INSERT INTO "Partner" ("DavcnaStevilka", "DDV", "Drzava", "Sifra", "Partner", "U
   (NULL, 0, 'HR', 'MP0009', 'Ana Horvat', 'Ulica 3', NULL, '10000', 'Zagreb', 0, 0, NULL),
   ('98765432', -1, 'XK', 'K0002', 'Tuje podjetje', 'Rruga 4', NULL, '10000', 'Pristina', 0, -1, NULL),
   (NULL, 0, 'ZZ', 'F0002', 'Brez drzave', 'Pot 5', NULL, '3000', 'Celje', 0, 0, NULL);
+-- Enough items and partners for the uploads to go in more than one batch of 50.
+INSERT INTO "Artikel" ("Artikel", "SifraDavka", "Enota", "Opis", "NeUporabljaj", "Davek", "Vrsta", "CenaZDavkom", "InternetDA")
+  SELECT 'B' || lpad(n::text, 3, '0'), '1', 'kos', 'Blago ' || n, 0, 22, 'Blago', n, true FROM generate_series(1, 45) n;
+INSERT INTO "Partner" ("DavcnaStevilka", "DDV", "Drzava", "Sifra", "Partner", "Ulica", "Posta", "Kraj", "NeUporabljaj", "VrstaOsebe")
+  SELECT NULL, 0, 'SI', 'P' || lpad(n::text, 3, '0'), 'Kupec ' || n, 'Ulica ' || n, '1000', 'Ljubljana', 0, 0 FROM generate_series(1, 48) n;

@@ -17,43 +17,15 @@ namespace DorleFen.BirokratSyncAgent.Tests
     /// Processing the pending exports through the window, into the stand-in databases, with the
     /// statuses that the service stand-in received (stubs/DorleFenServer/data.json, export 1 and 2).
     /// </summary>
-    public class ExportTests : IDisposable
+    public class ExportTests : ChosenYear
     {
-        private const string Code = "26";
-        private readonly RunningWindow _window;
-        private readonly BirokratCodeTablesDb _codeTablesDb = new BirokratCodeTablesDb(TestDatabases.Server, Code);
-        private readonly BirokratDocumentsDb _documentsDb = new BirokratDocumentsDb(TestDatabases.Server, Code);
-        private readonly BirokratClosingsDb _closingsDb = new BirokratClosingsDb(TestDatabases.Server, Code);
-
-        public ExportTests()
-        {
-            ResetService();
-            TestDatabases.Reset(Code);
-            UseSqlServer(TestDatabases.Server);
-            StoreToken("janez");
-            _window = new RunningWindow();
-            _window.WaitFor(() => _window.Items("_licencesListBox").Count == 2);
-            _window.DoubleClick("_licencesListBox", "OnLicenseSelected", 0);
-            _window.WaitFor(() => _window.Items("_businessYearsListBox").Count == 2);
-            _window.DoubleClick("_businessYearsListBox", "OnBusinessYearSelected", 0);
-            _window.WaitFor(() => _window.Items("listBox2").Count == 2);
-        }
-
-        public void Dispose()
-        {
-            _window.Dispose();
-            _codeTablesDb.Dispose();
-            _documentsDb.Dispose();
-            _closingsDb.Dispose();
-        }
-
         private void Process(params string[] kinds)
         {
-            var export = _window.Get<List<Export>>("_pendingExports")[0];
-            var partners = new BusinessPartnerCreator(_window.Form);
+            var export = Window.Get<List<Export>>("_pendingExports")[0];
+            var partners = new BusinessPartnerCreator(Window.Form);
             foreach (var kind in kinds)
             {
-                _window.Run("ProcessExport" + kind, export, partners);
+                Window.Run("ProcessExport" + kind, export, partners);
             }
         }
 
@@ -65,7 +37,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
 
         private static string Error(string kind, int id) => (string)Statuses(kind)[$"1/{kind}/{id}"]?["status_description"];
 
-        private List<BankaZR> Bank() => _closingsDb.GetTable<BankaZR>().OrderBy(x => x.RecNo).ToList();
+        private List<BankaZR> Bank() => ClosingsDb.GetTable<BankaZR>().OrderBy(x => x.RecNo).ToList();
 
         [Fact]
         public void InvoicesBecomeWholesaleInvoicesAndCreditNotes()
@@ -73,13 +45,13 @@ namespace DorleFen.BirokratSyncAgent.Tests
             Process("Invoices");
 
             Assert.Equal(new[] { "101:00001", "102:00002", "103:00003", "104:00004", "105:00001", "107:00005" }, Transferred("invoices"));
-            var invoices = _documentsDb.GetTable<WholesaleInvoice>().OrderBy(x => x.Number).ToList();
+            var invoices = DocumentsDb.GetTable<WholesaleInvoice>().OrderBy(x => x.Number).ToList();
             Assert.Equal(new int?[] { null, 1, 5, 8, null }, invoices.Select(x => x.NadaljnaProdaja));
             Assert.Equal(new[] { "K0001", "K0001", "MP0010", "MP0009", "K0001" }, invoices.Select(x => x.PartnerCode));
             Assert.Equal(("HR", -12.2m), (invoices[3].VATCountryCode, invoices[4].Znesek.Value));
-            var oss = _documentsDb.GetTable<WholesaleInvoiceItem>().Single(x => x.Stevilka == "00004");
+            var oss = DocumentsDb.GetTable<WholesaleInvoiceItem>().Single(x => x.Stevilka == "00004");
             Assert.Equal(("A001", "H1", 25m), (oss.ItemCode, oss.SifraDavka, oss.ProcentDavka.Value));
-            Assert.Equal(-24.4m, _documentsDb.GetTable<CreditNote>().Single().Znesek);
+            Assert.Equal(-24.4m, DocumentsDb.GetTable<CreditNote>().Single().Znesek);
             Assert.Equal(("DDV-HR", -37.5m, "00003"), Bank().Select(x => (x.Banka, x.VDobro.Value, x.Stevilka)).Single());
         }
 
@@ -89,7 +61,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
             Process("Invoices");
 
             Assert.Equal("Knjiženje tega dokumenta še ni podprto.", Error("invoices", 106));
-            Assert.False(_documentsDb.GetTable<WholesaleInvoice>().Any(x => x.Opomba == "A-106"));
+            Assert.False(DocumentsDb.GetTable<WholesaleInvoice>().Any(x => x.Opomba == "A-106"));
         }
 
         [Fact]
@@ -100,7 +72,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
             var codes = Record()["posts"].Where(x => ((string)x["path"]).EndsWith("/update_code/"))
                 .Select(x => $"{((string)x["path"]).Split('/')[9]}:{x["body"]["code"]}");
             Assert.Equal(new[] { "502:K0001", "503:MP0010" }, codes);
-            var created = _codeTablesDb.GetTable<BirokratDTOs.BusinessPartner>().Single(x => x.Code == "MP0010");
+            var created = CodeTablesDb.GetTable<BirokratDTOs.BusinessPartner>().Single(x => x.Code == "MP0010");
             Assert.Equal(("Marko Kranjc", "AT", "8010"), (created.Name, created.CountryCode, created.PostalCode));
         }
 
@@ -110,9 +82,9 @@ namespace DorleFen.BirokratSyncAgent.Tests
             Process("GroupedInvoices");
 
             Assert.Equal(new[] { "301:00001" }, Transferred("grouped_invoices"));
-            var invoice = _documentsDb.GetTable<WholesaleInvoice>().Single();
+            var invoice = DocumentsDb.GetTable<WholesaleInvoice>().Single();
             Assert.Equal(("F0001", 29.88m, new DateTime(2026, 3, 10)), (invoice.PartnerCode, invoice.Znesek.Value, invoice.DateDue.Value));
-            Assert.Equal(new[] { "A001", "A002" }, _documentsDb.GetTable<WholesaleInvoiceItem>().OrderBy(x => x.Zaporedje).Select(x => x.ItemCode));
+            Assert.Equal(new[] { "A001", "A002" }, DocumentsDb.GetTable<WholesaleInvoiceItem>().OrderBy(x => x.Zaporedje).Select(x => x.ItemCode));
         }
 
         [Fact]
@@ -139,7 +111,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
         {
             Process("Invoices", "Payments", "GroupedPayments");
 
-            var paid = _documentsDb.GetTable<WholesaleInvoice>().Where(x => x.Number == "00001" || x.Number == "00002").OrderBy(x => x.Number).ToList();
+            var paid = DocumentsDb.GetTable<WholesaleInvoice>().Where(x => x.Number == "00001" || x.Number == "00002").OrderBy(x => x.Number).ToList();
             Assert.Equal((132.95m, new DateTime(2026, 3, 12)), (paid[0].PlacanoSIT.Value, paid[0].DatePaid.Value));
             Assert.Equal((50m, (DateTime?)null), (paid[1].PlacanoSIT.Value, paid[1].DatePaid));
         }
@@ -159,10 +131,10 @@ namespace DorleFen.BirokratSyncAgent.Tests
             Process("DailyTotals");
 
             Assert.Equal(new[] { "601:00001" }, Transferred("daily_totals"));
-            Assert.Equal(("M01", 17.68m, "DT-601"), _documentsDb.GetTable<RetailInvoice>().ToList().Select(x => (x.MPO, x.Znesek.Value, x.OriginalDocumentNumber)).Single());
-            Assert.Equal(new[] { 10m, 7.68m }, _documentsDb.GetTable<RetailInvoicePayment>().OrderBy(x => x.RecNo).Select(x => x.Amount));
-            Assert.Equal(("K0001", "VR-601"), _documentsDb.GetTable<RetailVatInvoice>().ToList().Select(x => (x.PartnerCode, x.OriginalDocumentNumber)).Single());
-            Assert.Single(_documentsDb.GetTable<RetailVatInvoiceItem>().ToList());
+            Assert.Equal(("M01", 17.68m, "DT-601"), DocumentsDb.GetTable<RetailInvoice>().ToList().Select(x => (x.MPO, x.Znesek.Value, x.OriginalDocumentNumber)).Single());
+            Assert.Equal(new[] { 10m, 7.68m }, DocumentsDb.GetTable<RetailInvoicePayment>().OrderBy(x => x.RecNo).Select(x => x.Amount));
+            Assert.Equal(("K0001", "VR-601"), DocumentsDb.GetTable<RetailVatInvoice>().ToList().Select(x => (x.PartnerCode, x.OriginalDocumentNumber)).Single());
+            Assert.Single(DocumentsDb.GetTable<RetailVatInvoiceItem>().ToList());
         }
 
         [Fact]
@@ -171,9 +143,9 @@ namespace DorleFen.BirokratSyncAgent.Tests
             Process("DeliveryForms");
 
             Assert.Equal(new[] { "701:-1", "702:-1" }, Transferred("delivery_forms"));
-            Assert.Equal(new[] { ("M01", 1), ("M02", 3) }, _documentsDb.GetTable<PointOfSaleDocumentPayment>().OrderBy(x => x.RecNo).ToList().Select(x => (x.MPO, x.PaymentTypeCode.Value)));
-            Assert.Equal(new[] { "DOB-701", "DOB-702" }, _documentsDb.GetTable<PointOfSaleDocument>().OrderBy(x => x.RecNo).Select(x => x.Komentar));
-            Assert.Equal(2, _documentsDb.GetTable<PointOfSaleDocumentItem>().Count());
+            Assert.Equal(new[] { ("M01", 1), ("M02", 3) }, DocumentsDb.GetTable<PointOfSaleDocumentPayment>().OrderBy(x => x.RecNo).ToList().Select(x => (x.MPO, x.PaymentTypeCode.Value)));
+            Assert.Equal(new[] { "DOB-701", "DOB-702" }, DocumentsDb.GetTable<PointOfSaleDocument>().OrderBy(x => x.RecNo).Select(x => x.Komentar));
+            Assert.Equal(2, DocumentsDb.GetTable<PointOfSaleDocumentItem>().Count());
         }
 
         [Fact]
@@ -189,13 +161,13 @@ namespace DorleFen.BirokratSyncAgent.Tests
         [Fact]
         public void UvoziVseProcessesEveryListedExportAndEmptiesTheList()
         {
-            _window.Click("_importAllButton_Click");
+            Window.Click("_importAllButton_Click");
 
-            _window.WaitFor(() => _window.Items("listBox2").Count == 0, 120);
-            Assert.Equal(2, _window.Get<ProgressBar>("progressBar2").Value);
+            Window.WaitFor(() => Window.Items("listBox2").Count == 0, 120);
+            Assert.Equal(2, Window.Get<ProgressBar>("progressBar2").Value);
             Assert.Equal(21, ((JObject)Record()["statuses"]).Count);
-            Assert.Equal(new[] { "00007" }, _documentsDb.GetTable<WholesaleInvoice>().Where(x => x.Opomba == "R-111").Select(x => x.Number));
-            Assert.Equal(-2L, _documentsDb.GetTable<PointOfSaleDocument>().Single(x => x.Komentar == "DOB-711").DocumentNumber);
+            Assert.Equal(new[] { "00007" }, DocumentsDb.GetTable<WholesaleInvoice>().Where(x => x.Opomba == "R-111").Select(x => x.Number));
+            Assert.Equal(-2L, DocumentsDb.GetTable<PointOfSaleDocument>().Single(x => x.Komentar == "DOB-711").DocumentNumber);
         }
     }
 }

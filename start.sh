@@ -1,7 +1,8 @@
 #!/usr/bin/env bash
 # Builds the program and starts it on this machine's stand-ins (see README.md): the PostgreSQL
 # databases, the DorleFen service and sign-in server, and the browser. The program runs from
-# run/app, in the folder run/, under Xvfb when no DISPLAY is set.
+# run/app, in the folder run/, under Xvfb when no DISPLAY is set. With "installed", it runs from
+# the installed layout that Velopack looks for (stubs/update-layout.sh) in run/installed.
 set -eu
 cd "$(dirname "$0")"
 dotnet build BirokratSyncAgent.slnx -nologo -v q
@@ -22,4 +23,10 @@ if [ -z "${DISPLAY:-}" ]; then
 fi
 echo "SQL server name for the prompt: 127.0.0.1,55432"
 cd run
+if [ "${1:-}" = installed ]; then
+  # The installed layout that Velopack looks for, against the stand-in update feed.
+  rm -rf installed
+  ../stubs/update-layout.sh installed app
+  exec installed/current/mono installed/current/BirokratSyncAgent.exe
+fi
 exec mono app/BirokratSyncAgent.exe

@@ -159,12 +159,22 @@ namespace DorleFen.BirokratSyncAgent.Tests
         }
 
         [Fact]
+        public void ADoubleClickedExportIsProcessedAndLeavesTheList()
+        {
+            Window.DoubleClick("listBox2", "listBox2_MouseDoubleClick", 0);
+
+            Window.WaitFor(() => Window.Items("listBox2").SequenceEqual(new[] { "2 - 2026-03-11" }), 120);
+            Assert.Equal(19, Window.Get<ProgressBar>("progressBar1").Value);
+            Assert.Equal(19, ((JObject)Record()["statuses"]).Count);
+        }
+
+        [Fact]
         public void UvoziVseProcessesEveryListedExportAndEmptiesTheList()
         {
             Window.Click("_importAllButton_Click");
 
             Window.WaitFor(() => Window.Items("listBox2").Count == 0, 120);
-            Assert.Equal(2, Window.Get<ProgressBar>("progressBar2").Value);
+            Assert.Equal((2, 2), (Window.Get<ProgressBar>("progressBar2").Value, Window.Get<ProgressBar>("progressBar1").Value));
             Assert.Equal(21, ((JObject)Record()["statuses"]).Count);
             Assert.Equal(new[] { "00007" }, DocumentsDb.GetTable<WholesaleInvoice>().Where(x => x.Opomba == "R-111").Select(x => x.Number));
             Assert.Equal(-2L, DocumentsDb.GetTable<PointOfSaleDocument>().Single(x => x.Komentar == "DOB-711").DocumentNumber);

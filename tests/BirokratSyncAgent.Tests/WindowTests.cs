@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -10,14 +11,20 @@ namespace DorleFen.BirokratSyncAgent.Tests
         [Fact]
         public void TheWindowIsBuiltWithItsIconAndToolbarImages()
         {
+            File.Delete(RunningWindow.TokenFile);
+
             using (var window = new RunningWindow())
             {
-                var toolStrip = window.Get<ToolStrip>("toolStrip1");
+                window.WaitFor(() => window.Form.Text == "Prijava");
 
-                Assert.Equal(new Size(16, 16), window.Form.Icon.Size);
-                Assert.Equal(new[] { "Pomoč", "Zamenjava licence", "Zamenjava poslovnega leta", "Odjava" },
-                    toolStrip.Items.OfType<ToolStripItem>().Where(x => x.Image != null).Select(x => x.Text));
-                Assert.Contains(window.Form.Controls.Find("button4", true), x => x.Text == "PRIJAVA");
+                window.OnWindow(() =>
+                {
+                    Assert.Equal(new Size(16, 16), window.Form.Icon.Size);
+                    Assert.Equal(new[] { "Pomoč", "Zamenjava licence", "Zamenjava poslovnega leta", "Odjava" },
+                        window.Get<ToolStrip>("toolStrip1").Items.OfType<ToolStripItem>().Where(x => x.Image != null).Select(x => x.Text));
+                    Assert.Contains(window.Form.Controls.Find("button4", true), x => x.Text == "PRIJAVA");
+                    return null;
+                });
             }
         }
     }

@@ -23,10 +23,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
             UseSqlServer(TestDatabases.Server);
             StoreToken("janez");
             Window = new RunningWindow();
-            Window.WaitFor(() => Window.Items("_licencesListBox").Count == 2);
-            Window.DoubleClick("_licencesListBox", "OnLicenseSelected", 0);
-            Window.WaitFor(() => Window.Items("_businessYearsListBox").Count == 2);
-            Window.DoubleClick("_businessYearsListBox", "OnBusinessYearSelected", 0);
+            Window.ChooseLicenceAndYear();
             Window.WaitFor(() => Window.Items("listBox2").Count == 2);
         }
 

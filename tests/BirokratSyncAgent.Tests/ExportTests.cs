@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using DorleFen.BirokratSyncAgent.BirokratDTOs;
 using DorleFen.BirokratSyncAgent.Creators;
-using DorleFen.BirokratSyncAgent.DatabaseAccess;
 using DorleFen.BirokratSyncAgent.ResponseDTOs;
 using LinqToDB;
 using Newtonsoft.Json.Linq;

@@ -7,7 +7,6 @@ using System.Net.Http;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Velopack;
 
@@ -98,6 +97,17 @@ namespace DorleFen.BirokratSyncAgent.Tests
             var box = Get<ListBox>(listBox);
             var place = (System.Drawing.Rectangle)OnWindow(() => box.GetItemRectangle(index));
             Raise(handler, box, new MouseEventArgs(MouseButtons.Left, 2, place.X + 2, place.Y + 2, 0));
+        }
+
+        /// <summary>
+        /// Double clicks the first licence, then the first business year, once each list is shown.
+        /// </summary>
+        public void ChooseLicenceAndYear()
+        {
+            WaitFor(() => Items("_licencesListBox").Count == 2);
+            DoubleClick("_licencesListBox", "OnLicenseSelected", 0);
+            WaitFor(() => Items("_businessYearsListBox").Count == 2);
+            DoubleClick("_businessYearsListBox", "OnBusinessYearSelected", 0);
         }
 
         public void WaitFor(Func<bool> condition, int seconds = 60)

@@ -37,12 +37,6 @@ namespace DorleFen.BirokratSyncAgent.Tests
             return window;
         }
 
-        private static void ChooseYear(RunningWindow window)
-        {
-            window.DoubleClick("_licencesListBox", "OnLicenseSelected", 0);
-            window.WaitFor(() => window.Items("_businessYearsListBox").Count == 2);
-            window.DoubleClick("_businessYearsListBox", "OnBusinessYearSelected", 0);
-        }
 
         [Fact]
         public void PrijavaSignsInThroughTheBrowserAndShowsTheUsersName()
@@ -103,7 +97,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
             UseSqlServer(null);
             using (var window = SignedIn())
             {
-                ChooseYear(window);
+                window.ChooseLicenceAndYear();
 
                 Form prompt = null;
                 window.WaitFor(() => (prompt = FindPrompt()) != null);
@@ -128,7 +122,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
         {
             using (var window = SignedIn())
             {
-                ChooseYear(window);
+                window.ChooseLicenceAndYear();
                 window.WaitFor(() => window.Items("listBox2").Count == 2);
                 var token = JObject.Parse(File.ReadAllText(TokenFile));
                 var done = new StringContent("[{\"id\": 111, \"status\": \"TRANSFERRED\"}]", Encoding.UTF8, "application/json");
@@ -147,7 +141,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
         {
             using (var window = SignedIn())
             {
-                ChooseYear(window);
+                window.ChooseLicenceAndYear();
                 window.WaitFor(() => window.Form.Text == "Trgovina Novak: 26");
 
                 window.Click("_changeBusinessYearButton_Click");

@@ -13,16 +13,15 @@ namespace DorleFen.BirokratSyncAgent.Tests
     /// </summary>
     public class UploadTests : ChosenYear
     {
-        private List<JToken> Posts(string endPoint, string handler, int total)
+        private List<JToken> Posts(string endPoint, string handler)
         {
             Window.Click(handler);
-            Window.WaitFor(() => Window.Get<ProgressBar>("progressBar1").Value == total || handler == "ImportPartners");
             Window.WaitFor(() => Record()["posts"].Count(x => ((string)x["path"]).EndsWith(endPoint)) == 2);
             return Record()["posts"].Where(x => ((string)x["path"]).EndsWith(endPoint)).Select(x => x["body"]).ToList();
         }
 
         private Dictionary<string, JToken> SentItems() =>
-            Posts("/items_bulk_create_update/", "ImportItems", 55).SelectMany(x => x["items"]).ToDictionary(x => (string)x["code"]);
+            Posts("/items_bulk_create_update/", "ImportItems").SelectMany(x => x["items"]).ToDictionary(x => (string)x["code"]);
 
         private static string Prices(JToken item) => string.Join(",", item["prices"].Select(x => $"{x["price_list"]}={x["price_with_tax"]}"));
 
@@ -31,6 +30,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
         {
             var items = SentItems();
 
+            Window.WaitFor(() => Window.Get<ProgressBar>("progressBar1").Value == 55);
             var asked = Record()["posts"].Where(x => ((string)x["path"]).EndsWith("/items_bulk_statuses/")).Select(x => x["body"]["item_codes"].Count());
             Assert.Equal(new[] { 50, 5 }, asked);
             Assert.Equal(new[] { "A001", "A002", "A003", "A004", "A006" }, items.Keys.Where(x => !x.StartsWith("B")));
@@ -56,7 +56,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
         }
 
         private Dictionary<string, JToken> SentPartners() =>
-            Posts("/partners_bulk_create_update/", "ImportPartners", 0).SelectMany(x => x).ToDictionary(x => (string)x["code"]);
+            Posts("/partners_bulk_create_update/", "ImportPartners").SelectMany(x => x).ToDictionary(x => (string)x["code"]);
 
         [Fact]
         public void UvoziPartnerjeSendsEveryPartnerInBatchesOfFiftyWithItsCountrysIsoCode()

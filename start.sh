@@ -2,7 +2,8 @@
 # Builds the program and starts it on this machine's stand-ins (see README.md): the PostgreSQL
 # databases, the DorleFen service and sign-in server, and the browser. The program runs from
 # run/app, in the folder run/, under Xvfb when no DISPLAY is set. With "installed", it runs from
-# the installed layout that Velopack looks for (stubs/update-layout.sh) in run/installed.
+# the installed layout that Velopack looks for (stubs/update-layout.sh) in run/installed. With
+# "layout", it stops once run/app is laid out (tests/run.sh runs the tests on that layout).
 set -eu
 cd "$(dirname "$0")"
 dotnet build BirokratSyncAgent.slnx -nologo -v q
@@ -10,10 +11,8 @@ stubs/db/start-db.sh >/dev/null
 stubs/start-server.sh
 rm -rf run/app
 mkdir -p run/app
-cp -r src/bin/Debug/net48/. run/app/
-cp -n stubs/SqlServerOnPostgres/bin/Debug/net48/*.dll run/app/
-cp stubs/run/BirokratSyncAgent.exe.config run/app/
-stubs/facade/build.sh run/app
+cp -r stubs/run/bin/Debug/net48/. run/app/
+[ "${1:-}" = layout ] && exit 0
 stubs/browser.sh run
 export PATH="$PWD/stubs/bin:$PATH" MONO_IOMAP=all
 if [ -z "${DISPLAY:-}" ]; then

@@ -8,8 +8,9 @@ using static DorleFen.BirokratSyncAgent.Tests.RunningWindow;
 namespace DorleFen.BirokratSyncAgent.Tests
 {
     /// <summary>
-    /// Pomoč → Preveri za posodobitve in the installed layout (stubs/update-layout.sh), against the
-    /// stand-in update feed, driven by tests/UpdateDriver, which answers the window's message boxes.
+    /// Pomoč → Preveri za posodobitve in the installed layout (stubs/update-layout.sh) made from the
+    /// folder that start.sh lays out (run/app), against the stand-in update feed, driven by
+    /// tests/UpdateDriver, which answers the window's message boxes.
     /// </summary>
     public class UpdateTests
     {
@@ -33,8 +34,9 @@ namespace DorleFen.BirokratSyncAgent.Tests
         {
             var repository = TestDatabases.RepositoryRoot;
             var root = Path.Combine(Path.GetTempPath(), "birokrat-installed");
-            Process.Start("bash", $"\"{repository}/stubs/update-layout.sh\" \"{root}\" \"{repository}/tests/UpdateDriver/bin/Debug/net48\"").WaitForExit();
-            File.Copy($"{repository}/stubs/run/BirokratSyncAgent.exe.config", $"{root}/current/UpdateDriver.exe.config", true);
+            Process.Start("bash", $"\"{repository}/stubs/update-layout.sh\" \"{root}\" \"{repository}/run/app\"").WaitForExit();
+            File.Copy($"{repository}/tests/UpdateDriver/bin/Debug/net48/UpdateDriver.exe", $"{root}/current/UpdateDriver.exe", true);
+            File.Copy($"{root}/current/BirokratSyncAgent.exe.config", $"{root}/current/UpdateDriver.exe.config", true);
             ResetService();
             new HttpClient().PostAsync(Service + "stub/updates/none", null).Result.EnsureSuccessStatusCode();
 

@@ -177,15 +177,15 @@ namespace DorleFen.BirokratSyncAgent.Creators
         public static BusinessPartner CreateBusinessPartner(BirokratCodeTablesDb db, ResponseDTOs.BusinessPartner partnerData)
         {
             // Sorting by length first keeps numeric order: MP10000 comes before MP9999. A plain
-            // text sort would put MP9999 first.
-            var maxCode = db.GetTable<BusinessPartner>().Select(x => x.Code).Where(x => x.StartsWith("MP")).OrderByDescending(x => x.Length).ThenByDescending(x => x).FirstOrDefault();
+            // text sort would put MP9999 first. Codes with anything but digits after MP are skipped.
+            var maxCode = db.GetTable<BusinessPartner>().Select(x => x.Code).Where(x => x.StartsWith("MP")).OrderByDescending(x => x.Length).ThenByDescending(x => x)
+                .AsEnumerable().FirstOrDefault(x => x.Length > 2 && x.Skip(2).All(Char.IsDigit));
             var codeNumber = 1;
             var padLength = 4;
             if (maxCode != null)
             {
                 // Keeps the current width. For example, MP0042 gives pad length 4 and the next
-                // code MP0043. MP9999 gives MP10000. Int32.Parse throws if the suffix after MP is
-                // not numeric.
+                // code MP0043. MP9999 gives MP10000.
                 padLength = maxCode.Length - 2;
                 // Used when no MP code exists yet; the first code is then MP0001.
                 codeNumber = Int32.Parse(maxCode.Substring(2, padLength)) + 1;

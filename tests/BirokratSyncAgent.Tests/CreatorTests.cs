@@ -141,6 +141,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
         {
             var next = BusinessPartnerCreator.CreateBusinessPartner(_codeTablesDb, Partner("", "PERSON", null, "HR"));
             _codeTablesDb.Insert(new BirokratDTOs.BusinessPartner { Code = "MP9999", CountryCode = "SI" });
+            _codeTablesDb.Insert(new BirokratDTOs.BusinessPartner { Code = "MPOSTAJA", CountryCode = "SI" });
             var wider = BusinessPartnerCreator.CreateBusinessPartner(_codeTablesDb, Partner("", "COMPANY"));
 
             Assert.Equal(("MP0010", "HR"), (next.Code, next.CountryCode));

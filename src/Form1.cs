@@ -255,9 +255,17 @@ namespace DorleFen.BirokratSyncAgent
                 // When the body carries an "errors" array with non-blank "detail" values, the
                 // details are joined one per line and thrown as a plain Exception. That exception
                 // is no longer a WebException, so callers that branch on HTTP status codes never
-                // see it.
-                var errorsObj = JObject.Parse(err);
-                if (errorsObj.ContainsKey("errors"))
+                // see it. A body that is no JSON object leaves the WebException as it is.
+                JObject errorsObj = null;
+                try
+                {
+                    errorsObj = JObject.Parse(err);
+                }
+                catch (JsonReaderException)
+                {
+                }
+
+                if (errorsObj != null && errorsObj.ContainsKey("errors"))
                 {
                     var errors = errorsObj["errors"]
                         ?.Select(x => x["detail"]?.Value<string>())
@@ -331,7 +339,7 @@ namespace DorleFen.BirokratSyncAgent
             Duende.IdentityModel.Client.TokenResponse tokenResponse;
             while (true)
             {
-                Thread.Sleep(response.Interval * 1000);
+                await Task.Delay(response.Interval * 1000);
 
                 tokenResponse = await _client.RequestDeviceTokenAsync(new DeviceTokenRequest
                 {
@@ -345,9 +353,9 @@ namespace DorleFen.BirokratSyncAgent
                     break;
                 }
 
-                // "authorization_pending" keeps polling. Any other error ends the login and stores
-                // no token.
-                if (tokenResponse.Error != "authorization_pending")
+                // "authorization_pending" and "slow_down" keep polling. Any other error ends the
+                // login and stores no token.
+                if (tokenResponse.Error != "authorization_pending" && tokenResponse.Error != "slow_down")
                 {
                     return;
                 }
@@ -400,7 +408,10 @@ namespace DorleFen.BirokratSyncAgent
                 await Login();
             }
 
-            AfterLogin(TokenResponseV2);
+            if (TokenResponseV2 != null)
+            {
+                AfterLogin(TokenResponseV2);
+            }
         }
 
         private void AfterLogin(TokenResponse tokenResponse)

@@ -37,6 +37,10 @@ namespace DorleFen.BirokratSyncAgent.Tests
                 Application.ThreadException += (sender, e) => _error = e.Exception;
                 loop = new Control();
                 loop.CreateControl();
+                // Debian's Mono drops an error of the window's async handlers, which Windows' loop
+                // hands to Application.ThreadException: here it goes to the test as well.
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+                SynchronizationContext.SetSynchronizationContext(new ReportingContext(SynchronizationContext.Current));
                 ready.Set();
                 Application.Run();
             });
@@ -162,6 +166,13 @@ namespace DorleFen.BirokratSyncAgent.Tests
         /// </summary>
         public static void ResetService() => Http.PostAsync(Service + "stub/reset", null).Result.EnsureSuccessStatusCode();
 
+        /// <summary>
+        /// What the user does on the sign-in stand-in's verification page from now on: approve, deny or wait.
+        /// </summary>
+        public static void Answer(string answer) => Http.PostAsync(Service + "stub/answer/" + answer, null).Result.EnsureSuccessStatusCode();
+
+        public static void OpenVerificationPage() => Http.GetAsync(Service + "realms/users/device?user_code=BIROKRAT").Result.EnsureSuccessStatusCode();
+
         public static void ExpireAccessTokens() => Http.PostAsync(Service + "stub/expire", null).Result.EnsureSuccessStatusCode();
 
         public static JObject Record() => JObject.Parse(Http.GetStringAsync(Service + "stub/record").Result);
@@ -176,6 +187,29 @@ namespace DorleFen.BirokratSyncAgent.Tests
             {
                 File.WriteAllText(SqlServerFile, name);
             }
+        }
+
+        private sealed class ReportingContext : SynchronizationContext
+        {
+            private readonly SynchronizationContext _loop;
+
+            public ReportingContext(SynchronizationContext loop) => _loop = loop;
+
+            public override void Post(SendOrPostCallback d, object state) => _loop.Post(x =>
+            {
+                try
+                {
+                    d(x);
+                }
+                catch (Exception e)
+                {
+                    _error = e;
+                }
+            }, state);
+
+            public override void Send(SendOrPostCallback d, object state) => _loop.Send(d, state);
+
+            public override SynchronizationContext CreateCopy() => this;
         }
     }
 }

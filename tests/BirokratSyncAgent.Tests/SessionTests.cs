@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Text;
+using System.Threading;
 using System.Net;
 using System.Windows.Forms;
 using DorleFen.BirokratSyncAgent.Creators;
@@ -50,6 +51,36 @@ namespace DorleFen.BirokratSyncAgent.Tests
                 window.WaitFor(() => ShowsLicences(window));
                 Assert.Equal("janez", window.Get<ToolStripLabel>("_userIdentityName").Text);
                 Assert.Equal(new[] { "Trgovina Novak", "Druga licenca" }, window.Items("_licencesListBox"));
+            }
+        }
+
+        [Fact]
+        public void TheWindowAnswersWhilePrijavaWaitsForTheBrowserAndADeniedSignInCanBeTriedAgain()
+        {
+            Answer("wait");
+            using (var window = new RunningWindow())
+            {
+                window.WaitFor(() => window.Form.Text == "Prijava");
+                window.Click("button4_Click");
+
+                var slowest = TimeSpan.Zero;
+                for (var until = DateTime.Now.AddSeconds(3); DateTime.Now < until; Thread.Sleep(50))
+                {
+                    var asked = DateTime.Now;
+                    window.OnWindow(() => null);
+                    slowest = DateTime.Now - asked > slowest ? DateTime.Now - asked : slowest;
+                }
+
+                Assert.True(slowest < TimeSpan.FromMilliseconds(500), "The window was held for " + slowest);
+                Answer("deny");
+                OpenVerificationPage();
+                // The window's next poll, a second later, hears that the sign-in was denied.
+                Thread.Sleep(2500);
+                Assert.Equal("Prijava", window.OnWindow(() => window.Form.Text));
+
+                Answer("approve");
+                window.Click("button4_Click");
+                window.WaitFor(() => ShowsLicences(window));
             }
         }
 
@@ -176,7 +207,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
         }
 
         [Fact]
-        public void MakeRequestTurnsAnErrorsBodyIntoItsDetailsAndANoContentIntoNull()
+        public void MakeRequestTurnsAnErrorsBodyIntoItsDetailsLeavesOtherErrorsWebExceptionsAndANoContentNull()
         {
             using (var window = SignedIn())
             {
@@ -184,6 +215,9 @@ namespace DorleFen.BirokratSyncAgent.Tests
                 Assert.Equal("Licenca ne obstaja.", error.Message);
 
                 Assert.Null(Request<object>(window, "licenses/1/integrations/birokrat/client/partners_bulk_create_update/", "POST", "[]"));
+
+                var withoutBody = Assert.Throws<WebException>(() => Request<object>(window, "licenses/1/integrations/birokrat/client/unknown/"));
+                Assert.Equal(HttpStatusCode.NotFound, ((HttpWebResponse)withoutBody.Response).StatusCode);
             }
         }
     }

@@ -68,7 +68,8 @@ namespace DorleFen.BirokratSyncAgent.Tests
                 {
                     var asked = DateTime.Now;
                     window.OnWindow(() => null);
-                    slowest = DateTime.Now - asked > slowest ? DateTime.Now - asked : slowest;
+                    var took = DateTime.Now - asked;
+                    slowest = took > slowest ? took : slowest;
                 }
 
                 Assert.True(slowest < TimeSpan.FromMilliseconds(500), "The window was held for " + slowest);

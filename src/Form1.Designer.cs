@@ -17,27 +17,27 @@ namespace DorleFen.BirokratSyncAgent
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
             this._loginPanel = new System.Windows.Forms.Panel();
-            this.button4 = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this._loginButton = new System.Windows.Forms.Button();
+            this._loginLabel = new System.Windows.Forms.Label();
             this._licencesListBox = new System.Windows.Forms.ListBox();
             this._licenseExportsView = new System.Windows.Forms.Panel();
             this._selectedBusinessYearLabel = new System.Windows.Forms.Label();
-            this.button3 = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
-            this.progressBar2 = new System.Windows.Forms.ProgressBar();
-            this.progressBar1 = new System.Windows.Forms.ProgressBar();
+            this._importPartnersButton = new System.Windows.Forms.Button();
+            this._importItemsButton = new System.Windows.Forms.Button();
+            this._refreshButton = new System.Windows.Forms.Button();
+            this._exportsProgressBar = new System.Windows.Forms.ProgressBar();
+            this._rowsProgressBar = new System.Windows.Forms.ProgressBar();
             this._importAllButton = new System.Windows.Forms.Button();
-            this.listBox2 = new System.Windows.Forms.ListBox();
-            this.label3 = new System.Windows.Forms.Label();
+            this._pendingExportsListBox = new System.Windows.Forms.ListBox();
+            this._pendingExportsLabel = new System.Windows.Forms.Label();
             this._licenseLabel = new System.Windows.Forms.Label();
             this._sqlServerLabel = new System.Windows.Forms.Label();
             this._businessYearsListBox = new System.Windows.Forms.ListBox();
             this._licenseChoosingPanel = new System.Windows.Forms.Panel();
-            this.label2 = new System.Windows.Forms.Label();
+            this._noRightsLabel = new System.Windows.Forms.Label();
             this._businessYearChoosingPanel = new System.Windows.Forms.Panel();
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
-            this.toolStripDropDownButton1 = new System.Windows.Forms.ToolStripDropDownButton();
+            this._helpDropDownButton = new System.Windows.Forms.ToolStripDropDownButton();
             this.checkForUpdatesToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this._changeLicenseButton = new System.Windows.Forms.ToolStripButton();
             this._changeBusinessYearButton = new System.Windows.Forms.ToolStripButton();
@@ -52,8 +52,8 @@ namespace DorleFen.BirokratSyncAgent
             // 
             // _loginPanel
             // 
-            this._loginPanel.Controls.Add(this.button4);
-            this._loginPanel.Controls.Add(this.label1);
+            this._loginPanel.Controls.Add(this._loginButton);
+            this._loginPanel.Controls.Add(this._loginLabel);
             this._loginPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this._loginPanel.Location = new System.Drawing.Point(0, 25);
             this._loginPanel.Margin = new System.Windows.Forms.Padding(0);
@@ -61,25 +61,25 @@ namespace DorleFen.BirokratSyncAgent
             this._loginPanel.Size = new System.Drawing.Size(566, 281);
             this._loginPanel.TabIndex = 7;
             // 
-            // button4
+            // _loginButton
             // 
-            this.button4.Location = new System.Drawing.Point(150, 35);
-            this.button4.Name = "button4";
-            this.button4.Size = new System.Drawing.Size(100, 34);
-            this.button4.TabIndex = 5;
-            this.button4.Text = "PRIJAVA";
-            this.button4.UseVisualStyleBackColor = true;
-            this.button4.Click += new System.EventHandler(this.button4_Click);
+            this._loginButton.Location = new System.Drawing.Point(150, 35);
+            this._loginButton.Name = "_loginButton";
+            this._loginButton.Size = new System.Drawing.Size(100, 34);
+            this._loginButton.TabIndex = 5;
+            this._loginButton.Text = "PRIJAVA";
+            this._loginButton.UseVisualStyleBackColor = true;
+            this._loginButton.Click += new System.EventHandler(this._loginButton_Click);
             // 
-            // label1
+            // _loginLabel
             // 
-            this.label1.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.label1.Location = new System.Drawing.Point(0, 0);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(566, 281);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "Za nadaljevanje se najprej prijavite.";
-            this.label1.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+            this._loginLabel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this._loginLabel.Location = new System.Drawing.Point(0, 0);
+            this._loginLabel.Name = "_loginLabel";
+            this._loginLabel.Size = new System.Drawing.Size(566, 281);
+            this._loginLabel.TabIndex = 0;
+            this._loginLabel.Text = "Za nadaljevanje se najprej prijavite.";
+            this._loginLabel.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             // 
             // _licencesListBox
             // 
@@ -94,14 +94,14 @@ namespace DorleFen.BirokratSyncAgent
             // _licenseExportsView
             // 
             this._licenseExportsView.Controls.Add(this._selectedBusinessYearLabel);
-            this._licenseExportsView.Controls.Add(this.button3);
-            this._licenseExportsView.Controls.Add(this.button2);
-            this._licenseExportsView.Controls.Add(this.button1);
-            this._licenseExportsView.Controls.Add(this.progressBar2);
-            this._licenseExportsView.Controls.Add(this.progressBar1);
+            this._licenseExportsView.Controls.Add(this._importPartnersButton);
+            this._licenseExportsView.Controls.Add(this._importItemsButton);
+            this._licenseExportsView.Controls.Add(this._refreshButton);
+            this._licenseExportsView.Controls.Add(this._exportsProgressBar);
+            this._licenseExportsView.Controls.Add(this._rowsProgressBar);
             this._licenseExportsView.Controls.Add(this._importAllButton);
-            this._licenseExportsView.Controls.Add(this.listBox2);
-            this._licenseExportsView.Controls.Add(this.label3);
+            this._licenseExportsView.Controls.Add(this._pendingExportsListBox);
+            this._licenseExportsView.Controls.Add(this._pendingExportsLabel);
             this._licenseExportsView.Controls.Add(this._licenseLabel);
             this._licenseExportsView.Controls.Add(this._sqlServerLabel);
             this._licenseExportsView.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -120,53 +120,53 @@ namespace DorleFen.BirokratSyncAgent
             this._selectedBusinessYearLabel.Text = "Poslovno leto:";
             this._selectedBusinessYearLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
-            // button3
+            // _importPartnersButton
             // 
-            this.button3.Location = new System.Drawing.Point(312, 45);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(150, 30);
-            this.button3.TabIndex = 11;
-            this.button3.Text = "Uvozi partnerje v DorleFen";
-            this.button3.UseVisualStyleBackColor = true;
-            this.button3.Click += new System.EventHandler(this.ImportPartners);
+            this._importPartnersButton.Location = new System.Drawing.Point(312, 45);
+            this._importPartnersButton.Name = "_importPartnersButton";
+            this._importPartnersButton.Size = new System.Drawing.Size(150, 30);
+            this._importPartnersButton.TabIndex = 11;
+            this._importPartnersButton.Text = "Uvozi partnerje v DorleFen";
+            this._importPartnersButton.UseVisualStyleBackColor = true;
+            this._importPartnersButton.Click += new System.EventHandler(this.ImportPartners);
             // 
-            // button2
+            // _importItemsButton
             // 
-            this.button2.Location = new System.Drawing.Point(312, 9);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(150, 30);
-            this.button2.TabIndex = 10;
-            this.button2.Text = "Uvozi artikle v DorleFen";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.ImportItems);
+            this._importItemsButton.Location = new System.Drawing.Point(312, 9);
+            this._importItemsButton.Name = "_importItemsButton";
+            this._importItemsButton.Size = new System.Drawing.Size(150, 30);
+            this._importItemsButton.TabIndex = 10;
+            this._importItemsButton.Text = "Uvozi artikle v DorleFen";
+            this._importItemsButton.UseVisualStyleBackColor = true;
+            this._importItemsButton.Click += new System.EventHandler(this.ImportItems);
             // 
-            // button1
+            // _refreshButton
             // 
-            this.button1.Location = new System.Drawing.Point(186, 127);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(75, 23);
-            this.button1.TabIndex = 9;
-            this.button1.Text = "Osvezi";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click_1);
+            this._refreshButton.Location = new System.Drawing.Point(186, 127);
+            this._refreshButton.Name = "_refreshButton";
+            this._refreshButton.Size = new System.Drawing.Size(75, 23);
+            this._refreshButton.TabIndex = 9;
+            this._refreshButton.Text = "Osvezi";
+            this._refreshButton.UseVisualStyleBackColor = true;
+            this._refreshButton.Click += new System.EventHandler(this._refreshButton_Click);
             // 
-            // progressBar2
+            // _exportsProgressBar
             // 
-            this.progressBar2.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
+            this._exportsProgressBar.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.progressBar2.Location = new System.Drawing.Point(12, 217);
-            this.progressBar2.Name = "progressBar2";
-            this.progressBar2.Size = new System.Drawing.Size(542, 23);
-            this.progressBar2.TabIndex = 8;
+            this._exportsProgressBar.Location = new System.Drawing.Point(12, 217);
+            this._exportsProgressBar.Name = "_exportsProgressBar";
+            this._exportsProgressBar.Size = new System.Drawing.Size(542, 23);
+            this._exportsProgressBar.TabIndex = 8;
             // 
-            // progressBar1
+            // _rowsProgressBar
             // 
-            this.progressBar1.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
+            this._rowsProgressBar.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.progressBar1.Location = new System.Drawing.Point(12, 246);
-            this.progressBar1.Name = "progressBar1";
-            this.progressBar1.Size = new System.Drawing.Size(542, 23);
-            this.progressBar1.TabIndex = 7;
+            this._rowsProgressBar.Location = new System.Drawing.Point(12, 246);
+            this._rowsProgressBar.Name = "_rowsProgressBar";
+            this._rowsProgressBar.Size = new System.Drawing.Size(542, 23);
+            this._rowsProgressBar.TabIndex = 7;
             // 
             // _importAllButton
             // 
@@ -178,23 +178,23 @@ namespace DorleFen.BirokratSyncAgent
             this._importAllButton.UseVisualStyleBackColor = true;
             this._importAllButton.Click += new System.EventHandler(this._importAllButton_Click);
             // 
-            // listBox2
+            // _pendingExportsListBox
             // 
-            this.listBox2.FormattingEnabled = true;
-            this.listBox2.Location = new System.Drawing.Point(12, 156);
-            this.listBox2.Name = "listBox2";
-            this.listBox2.Size = new System.Drawing.Size(249, 147);
-            this.listBox2.TabIndex = 5;
-            this.listBox2.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.listBox2_MouseDoubleClick);
+            this._pendingExportsListBox.FormattingEnabled = true;
+            this._pendingExportsListBox.Location = new System.Drawing.Point(12, 156);
+            this._pendingExportsListBox.Name = "_pendingExportsListBox";
+            this._pendingExportsListBox.Size = new System.Drawing.Size(249, 147);
+            this._pendingExportsListBox.TabIndex = 5;
+            this._pendingExportsListBox.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this._pendingExportsListBox_MouseDoubleClick);
             // 
-            // label3
+            // _pendingExportsLabel
             // 
-            this.label3.Location = new System.Drawing.Point(12, 130);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(241, 23);
-            this.label3.TabIndex = 4;
-            this.label3.Text = "Čakajoči uvozi:";
-            this.label3.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this._pendingExportsLabel.Location = new System.Drawing.Point(12, 130);
+            this._pendingExportsLabel.Name = "_pendingExportsLabel";
+            this._pendingExportsLabel.Size = new System.Drawing.Size(241, 23);
+            this._pendingExportsLabel.TabIndex = 4;
+            this._pendingExportsLabel.Text = "Čakajoči uvozi:";
+            this._pendingExportsLabel.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             // 
             // _licenseLabel
             // 
@@ -226,7 +226,7 @@ namespace DorleFen.BirokratSyncAgent
             // 
             // _licenseChoosingPanel
             // 
-            this._licenseChoosingPanel.Controls.Add(this.label2);
+            this._licenseChoosingPanel.Controls.Add(this._noRightsLabel);
             this._licenseChoosingPanel.Controls.Add(this._licencesListBox);
             this._licenseChoosingPanel.Dock = System.Windows.Forms.DockStyle.Fill;
             this._licenseChoosingPanel.Location = new System.Drawing.Point(0, 25);
@@ -234,15 +234,15 @@ namespace DorleFen.BirokratSyncAgent
             this._licenseChoosingPanel.Size = new System.Drawing.Size(566, 281);
             this._licenseChoosingPanel.TabIndex = 8;
             // 
-            // label2
+            // _noRightsLabel
             // 
-            this.label2.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.label2.Location = new System.Drawing.Point(0, 0);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(566, 281);
-            this.label2.TabIndex = 1;
-            this.label2.Text = "Nimate pravice za uporabo tega programa.";
-            this.label2.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this._noRightsLabel.Dock = System.Windows.Forms.DockStyle.Fill;
+            this._noRightsLabel.Location = new System.Drawing.Point(0, 0);
+            this._noRightsLabel.Name = "_noRightsLabel";
+            this._noRightsLabel.Size = new System.Drawing.Size(566, 281);
+            this._noRightsLabel.TabIndex = 1;
+            this._noRightsLabel.Text = "Nimate pravice za uporabo tega programa.";
+            this._noRightsLabel.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
             // _businessYearChoosingPanel
             // 
@@ -256,7 +256,7 @@ namespace DorleFen.BirokratSyncAgent
             // toolStrip1
             // 
             this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.toolStripDropDownButton1,
+            this._helpDropDownButton,
             this._changeLicenseButton,
             this._changeBusinessYearButton,
             this._logoutButton,
@@ -267,15 +267,15 @@ namespace DorleFen.BirokratSyncAgent
             this.toolStrip1.TabIndex = 1;
             this.toolStrip1.Text = "toolStrip1";
             // 
-            // toolStripDropDownButton1
+            // _helpDropDownButton
             // 
-            this.toolStripDropDownButton1.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this._helpDropDownButton.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.checkForUpdatesToolStripMenuItem});
-            this.toolStripDropDownButton1.Image = global::DorleFen.BirokratSyncAgent.Properties.Resources.baseline_help_outline_black_18dp;
-            this.toolStripDropDownButton1.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.toolStripDropDownButton1.Name = "toolStripDropDownButton1";
-            this.toolStripDropDownButton1.Size = new System.Drawing.Size(74, 22);
-            this.toolStripDropDownButton1.Text = "Pomoč";
+            this._helpDropDownButton.Image = global::DorleFen.BirokratSyncAgent.Properties.Resources.baseline_help_outline_black_18dp;
+            this._helpDropDownButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this._helpDropDownButton.Name = "_helpDropDownButton";
+            this._helpDropDownButton.Size = new System.Drawing.Size(74, 22);
+            this._helpDropDownButton.Text = "Pomoč";
             // 
             // checkForUpdatesToolStripMenuItem
             // 
@@ -292,7 +292,7 @@ namespace DorleFen.BirokratSyncAgent
             this._changeLicenseButton.Size = new System.Drawing.Size(125, 22);
             this._changeLicenseButton.Text = "Zamenjava licence";
             this._changeLicenseButton.Visible = false;
-            this._changeLicenseButton.Click += new System.EventHandler(this.toolStripButton1_Click);
+            this._changeLicenseButton.Click += new System.EventHandler(this._changeLicenseButton_Click);
             // 
             // _changeBusinessYearButton
             // 
@@ -313,7 +313,7 @@ namespace DorleFen.BirokratSyncAgent
             this._logoutButton.Size = new System.Drawing.Size(64, 22);
             this._logoutButton.Text = "Odjava";
             this._logoutButton.Visible = false;
-            this._logoutButton.Click += new System.EventHandler(this.toolStripButton2_Click);
+            this._logoutButton.Click += new System.EventHandler(this._logoutButton_Click);
             // 
             // _userIdentityName
             // 
@@ -352,27 +352,27 @@ namespace DorleFen.BirokratSyncAgent
         private System.Windows.Forms.Panel _licenseExportsView;
         private System.Windows.Forms.Label _sqlServerLabel;
         private System.Windows.Forms.Label _licenseLabel;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.ListBox listBox2;
+        private System.Windows.Forms.Label _pendingExportsLabel;
+        private System.Windows.Forms.ListBox _pendingExportsListBox;
         private System.Windows.Forms.Button _importAllButton;
-        private System.Windows.Forms.ProgressBar progressBar1;
-        private System.Windows.Forms.ProgressBar progressBar2;
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.Button button3;
-        private System.Windows.Forms.Button button2;
+        private System.Windows.Forms.ProgressBar _rowsProgressBar;
+        private System.Windows.Forms.ProgressBar _exportsProgressBar;
+        private System.Windows.Forms.Button _refreshButton;
+        private System.Windows.Forms.Button _importPartnersButton;
+        private System.Windows.Forms.Button _importItemsButton;
         private System.Windows.Forms.ListBox _businessYearsListBox;
         private System.Windows.Forms.Panel _licenseChoosingPanel;
         private System.Windows.Forms.Panel _businessYearChoosingPanel;
         private System.Windows.Forms.Label _selectedBusinessYearLabel;
         private System.Windows.Forms.ToolStrip toolStrip1;
-        private System.Windows.Forms.ToolStripDropDownButton toolStripDropDownButton1;
+        private System.Windows.Forms.ToolStripDropDownButton _helpDropDownButton;
         private System.Windows.Forms.ToolStripMenuItem checkForUpdatesToolStripMenuItem;
         private System.Windows.Forms.ToolStripButton _logoutButton;
         private System.Windows.Forms.ToolStripLabel _userIdentityName;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label _loginLabel;
         private System.Windows.Forms.ToolStripButton _changeLicenseButton;
         private System.Windows.Forms.ToolStripButton _changeBusinessYearButton;
-        private System.Windows.Forms.Label label2;
-        private System.Windows.Forms.Button button4;
+        private System.Windows.Forms.Label _noRightsLabel;
+        private System.Windows.Forms.Button _loginButton;
     }
 }

@@ -401,7 +401,7 @@ namespace DorleFen.BirokratSyncAgent
             }
         }
 
-        private async void button4_Click(object sender, EventArgs e)
+        private async void _loginButton_Click(object sender, EventArgs e)
         {
             if (TokenResponseV2 == null)
             {
@@ -428,13 +428,13 @@ namespace DorleFen.BirokratSyncAgent
             this.MoveToLicenseChoosingView();
         }
 
-        private void toolStripButton2_Click(object sender, EventArgs e)
+        private void _logoutButton_Click(object sender, EventArgs e)
         {
             this.TokenResponseV2 = null;
             this.MoveToLogin();
         }
 
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void _changeLicenseButton_Click(object sender, EventArgs e)
         {
             this.MoveToLicenseChoosingView();
         }
@@ -477,10 +477,10 @@ namespace DorleFen.BirokratSyncAgent
                 }
                 else if ((e.Response as HttpWebResponse)?.StatusCode == HttpStatusCode.Forbidden)
                 {
-                    // label2 shares the panel with the license list box. Bringing it to the front
-                    // hides the list behind the "no rights" message; a successful load brings the
-                    // list back.
-                    this.label2.BringToFront();
+                    // _noRightsLabel shares the panel with the license list box. Bringing it to the
+                    // front hides the list behind the "no rights" message; a successful load brings
+                    // the list back.
+                    this._noRightsLabel.BringToFront();
                 }
                 else
                 {
@@ -592,11 +592,11 @@ namespace DorleFen.BirokratSyncAgent
 
             this._pendingExports = pendingExports;
 
-            this.listBox2.Items.Clear();
-            this.listBox2.Items.AddRange(this._pendingExports.Cast<object>().ToArray());
+            this._pendingExportsListBox.Items.Clear();
+            this._pendingExportsListBox.Items.AddRange(this._pendingExports.Cast<object>().ToArray());
         }
 
-        private async void button1_Click_1(object sender, EventArgs e)
+        private async void _refreshButton_Click(object sender, EventArgs e)
         {
             await this.GetPendingExports();
         }
@@ -628,16 +628,16 @@ namespace DorleFen.BirokratSyncAgent
 
         private async void _importAllButton_Click(object sender, EventArgs e)
         {
-            // progressBar2 counts whole exports, while progressBar1 counts the rows of the current
-            // export.
-            this.progressBar2.Value = 0;
-            this.progressBar2.Maximum = this._pendingExports.Count;
+            // _exportsProgressBar counts whole exports, while _rowsProgressBar counts the rows of
+            // the current export.
+            this._exportsProgressBar.Value = 0;
+            this._exportsProgressBar.Maximum = this._pendingExports.Count;
 
             foreach (var pendingExport in this._pendingExports)
             {
                 await this.ProcessPendingExport(pendingExport);
 
-                this.progressBar2.Value++;
+                this._exportsProgressBar.Value++;
             }
 
             // The list is reloaded only after every export has run, so the loop above always works
@@ -645,9 +645,9 @@ namespace DorleFen.BirokratSyncAgent
             await this.GetPendingExports();
         }
 
-        private async void listBox2_MouseDoubleClick(object sender, MouseEventArgs e)
+        private async void _pendingExportsListBox_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            var index = this.listBox2.IndexFromPoint(e.Location);
+            var index = this._pendingExportsListBox.IndexFromPoint(e.Location);
             if (index == -1)
             {
                 return;
@@ -666,67 +666,67 @@ namespace DorleFen.BirokratSyncAgent
         /// </summary>
         private async Task ProcessPendingExport(Export export)
         {
-            this.progressBar1.Value = 0;
+            this._rowsProgressBar.Value = 0;
             // ProgressBar.Value must stay between 0 and Maximum or Windows Forms throws. The
             // per-type counts therefore must not add up to more than TotalCount.
-            this.progressBar1.Maximum = export.TotalCount;
+            this._rowsProgressBar.Maximum = export.TotalCount;
 
             var businessPartnerCreator = new BusinessPartnerCreator(this);
 
             if (export.InvoicesCount > 0)
             {
-                var oldValue = this.progressBar1.Value;
+                var oldValue = this._rowsProgressBar.Value;
                 await ProcessExportInvoices(export, businessPartnerCreator);
                 // The per-row increments inside each processor are overwritten with the count from
                 // the export summary. The bar lands on the same total even when the pages held a
                 // different number of rows.
-                this.progressBar1.Value = oldValue + export.InvoicesCount;
+                this._rowsProgressBar.Value = oldValue + export.InvoicesCount;
             }
 
             if (export.GroupedInvoicesCount > 0)
             {
-                var oldValue = this.progressBar1.Value;
+                var oldValue = this._rowsProgressBar.Value;
                 await ProcessExportGroupedInvoices(export, businessPartnerCreator);
-                this.progressBar1.Value = oldValue + export.GroupedInvoicesCount;
+                this._rowsProgressBar.Value = oldValue + export.GroupedInvoicesCount;
             }
 
             if (export.PaymentsCount > 0)
             {
-                var oldValue = this.progressBar1.Value;
+                var oldValue = this._rowsProgressBar.Value;
                 await ProcessExportPayments(export, businessPartnerCreator);
-                this.progressBar1.Value = oldValue + export.PaymentsCount;
+                this._rowsProgressBar.Value = oldValue + export.PaymentsCount;
             }
 
             if (export.GroupedPaymentsCount > 0)
             {
-                var oldValue = this.progressBar1.Value;
+                var oldValue = this._rowsProgressBar.Value;
                 await ProcessExportGroupedPayments(export, businessPartnerCreator);
-                this.progressBar1.Value = oldValue + export.GroupedPaymentsCount;
+                this._rowsProgressBar.Value = oldValue + export.GroupedPaymentsCount;
             }
 
             if (export.DailyTotalsCount > 0)
             {
-                var oldValue = this.progressBar1.Value;
+                var oldValue = this._rowsProgressBar.Value;
                 await ProcessExportDailyTotals(export, businessPartnerCreator);
-                this.progressBar1.Value = oldValue + export.DailyTotalsCount;
+                this._rowsProgressBar.Value = oldValue + export.DailyTotalsCount;
             }
 
             if (export.DeliveryFormsCount > 0)
             {
-                var oldValue = this.progressBar1.Value;
+                var oldValue = this._rowsProgressBar.Value;
                 await ProcessExportDeliveryForms(export, businessPartnerCreator);
-                this.progressBar1.Value = oldValue + export.DeliveryFormsCount;
+                this._rowsProgressBar.Value = oldValue + export.DeliveryFormsCount;
             }
 
             if (export.BankStatementEntryClosingsCount > 0)
             {
-                var oldValue = this.progressBar1.Value;
+                var oldValue = this._rowsProgressBar.Value;
                 await ProcessExportBankStatementEntryClosings(export, businessPartnerCreator);
-                this.progressBar1.Value = oldValue + export.BankStatementEntryClosingsCount;
+                this._rowsProgressBar.Value = oldValue + export.BankStatementEntryClosingsCount;
             }
 
             // The bar always finishes on TotalCount, even when some row types had a count of zero.
-            this.progressBar1.Value = export.TotalCount;
+            this._rowsProgressBar.Value = export.TotalCount;
         }
 
         /// <summary>
@@ -803,7 +803,7 @@ namespace DorleFen.BirokratSyncAgent
                         var statusUpdates = new List<ExportRowWithNumberStatusUpdate>();
                         foreach (var row in data.Elements)
                         {
-                            this.progressBar1.Value++;
+                            this._rowsProgressBar.Value++;
 
                             DateTime? dateIssuedRewrite = null;
                             // Example: reports are closed through day D. A total issued on D or
@@ -922,7 +922,7 @@ namespace DorleFen.BirokratSyncAgent
                                 Number = document.DocumentNumber.Value.ToString()
                             });
 
-                            this.progressBar1.Value++;
+                            this._rowsProgressBar.Value++;
                         }
 
                         await MakeRequest<object>(new RequestParameters
@@ -973,7 +973,7 @@ namespace DorleFen.BirokratSyncAgent
 
                         foreach (var row in data.Elements)
                         {
-                            this.progressBar1.Value++;
+                            this._rowsProgressBar.Value++;
 
                             var bankStatementEntryClosing = row.BankStatementEntryClosing;
 
@@ -1061,7 +1061,7 @@ namespace DorleFen.BirokratSyncAgent
 
                         foreach (var row in data.Elements)
                         {
-                            this.progressBar1.Value++;
+                            this._rowsProgressBar.Value++;
 
                             DateTime? dateIssuedRewrite = null;
                             if (lastReportClosingDate != null && row.GroupedInvoice.DateOfService.Date <= lastReportClosingDate.Value.Date)
@@ -1139,7 +1139,7 @@ namespace DorleFen.BirokratSyncAgent
 
                         foreach (var row in data.Elements)
                         {
-                            this.progressBar1.Value++;
+                            this._rowsProgressBar.Value++;
 
                             // A row with no mapping is still reported, as ERROR, so it leaves the
                             // pending list instead of blocking the loop. Nothing is written
@@ -1271,7 +1271,7 @@ namespace DorleFen.BirokratSyncAgent
 
                         foreach (var row in data.Elements)
                         {
-                            this.progressBar1.Value++;
+                            this._rowsProgressBar.Value++;
 
                             var invoice = row.Invoice;
 
@@ -1393,7 +1393,7 @@ namespace DorleFen.BirokratSyncAgent
 
                         foreach (var row in data.Elements)
                         {
-                            this.progressBar1.Value++;
+                            this._rowsProgressBar.Value++;
 
                             if (!paymentTypeMappings.TryGetValue(row.PaymentTypeId, out var paymentTypeMapping))
                             {
@@ -1518,8 +1518,8 @@ namespace DorleFen.BirokratSyncAgent
                 // include the lowest RecNo: if that is 7, the first query asks for RecNo > 6.
                 var sinceRecNo = itemsQuery.First().RecNo - 1;
 
-                this.progressBar1.Maximum = itemsQuery.Count();
-                this.progressBar1.Value = 0;
+                this._rowsProgressBar.Maximum = itemsQuery.Count();
+                this._rowsProgressBar.Value = 0;
 
                 // Business unit codes map to the price lists fed from their retail prices. One
                 // code can feed several lists, and mappings without a price list are ignored.
@@ -1700,7 +1700,7 @@ namespace DorleFen.BirokratSyncAgent
                         });
                     }
 
-                    this.progressBar1.Value += updatedItems.Count;
+                    this._rowsProgressBar.Value += updatedItems.Count;
                 }
             }
         }

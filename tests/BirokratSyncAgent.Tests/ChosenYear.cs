@@ -24,7 +24,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
             StoreToken("janez");
             Window = new RunningWindow();
             Window.ChooseLicenceAndYear();
-            Window.WaitFor(() => Window.Items("listBox2").Count == 2);
+            Window.WaitFor(() => Window.Items("_pendingExportsListBox").Count == 2);
         }
 
         public void Dispose()

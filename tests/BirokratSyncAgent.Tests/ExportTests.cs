@@ -160,10 +160,10 @@ namespace DorleFen.BirokratSyncAgent.Tests
         [Fact]
         public void ADoubleClickedExportIsProcessedAndLeavesTheList()
         {
-            Window.DoubleClick("listBox2", "listBox2_MouseDoubleClick", 0);
+            Window.DoubleClick("_pendingExportsListBox", "_pendingExportsListBox_MouseDoubleClick", 0);
 
-            Window.WaitFor(() => Window.Items("listBox2").SequenceEqual(new[] { "2 - 2026-03-11" }), 120);
-            Assert.Equal(19, Window.Get<ProgressBar>("progressBar1").Value);
+            Window.WaitFor(() => Window.Items("_pendingExportsListBox").SequenceEqual(new[] { "2 - 2026-03-11" }), 120);
+            Assert.Equal(19, Window.Get<ProgressBar>("_rowsProgressBar").Value);
             Assert.Equal(19, ((JObject)Record()["statuses"]).Count);
         }
 
@@ -172,8 +172,8 @@ namespace DorleFen.BirokratSyncAgent.Tests
         {
             Window.Click("_importAllButton_Click");
 
-            Window.WaitFor(() => Window.Items("listBox2").Count == 0, 120);
-            Assert.Equal((2, 2), (Window.Get<ProgressBar>("progressBar2").Value, Window.Get<ProgressBar>("progressBar1").Value));
+            Window.WaitFor(() => Window.Items("_pendingExportsListBox").Count == 0, 120);
+            Assert.Equal((2, 2), (Window.Get<ProgressBar>("_exportsProgressBar").Value, Window.Get<ProgressBar>("_rowsProgressBar").Value));
             Assert.Equal(21, ((JObject)Record()["statuses"]).Count);
             Assert.Equal(new[] { "00007" }, DocumentsDb.GetTable<WholesaleInvoice>().Where(x => x.Opomba == "R-111").Select(x => x.Number));
             Assert.Equal(-2L, DocumentsDb.GetTable<PointOfSaleDocument>().Single(x => x.Komentar == "DOB-711").DocumentNumber);

@@ -46,7 +46,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
             {
                 window.WaitFor(() => window.Form.Text == "Prijava");
 
-                window.Click("button4_Click");
+                window.Click("_loginButton_Click");
 
                 window.WaitFor(() => ShowsLicences(window));
                 Assert.Equal("janez", window.Get<ToolStripLabel>("_userIdentityName").Text);
@@ -61,7 +61,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
             using (var window = new RunningWindow())
             {
                 window.WaitFor(() => window.Form.Text == "Prijava");
-                window.Click("button4_Click");
+                window.Click("_loginButton_Click");
 
                 var slowest = TimeSpan.Zero;
                 for (var until = DateTime.Now.AddSeconds(3); DateTime.Now < until; Thread.Sleep(50))
@@ -80,7 +80,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
                 Assert.Equal("Prijava", window.OnWindow(() => window.Form.Text));
 
                 Answer("approve");
-                window.Click("button4_Click");
+                window.Click("_loginButton_Click");
                 window.WaitFor(() => ShowsLicences(window));
             }
         }
@@ -104,7 +104,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
         {
             using (var window = SignedIn())
             {
-                window.Click("toolStripButton2_Click");
+                window.Click("_logoutButton_Click");
 
                 window.WaitFor(() => window.Form.Text == "Prijava" && !window.Get<ToolStripButton>("_logoutButton").Visible);
                 Assert.Equal("null", File.ReadAllText(TokenFile));
@@ -118,8 +118,8 @@ namespace DorleFen.BirokratSyncAgent.Tests
 
             using (var window = new RunningWindow())
             {
-                window.WaitFor(() => window.Get<Panel>("_licenseChoosingPanel").Controls.GetChildIndex(window.Get<Label>("label2")) == 0);
-                Assert.Equal("Nimate pravice za uporabo tega programa.", window.Get<Label>("label2").Text);
+                window.WaitFor(() => window.Get<Panel>("_licenseChoosingPanel").Controls.GetChildIndex(window.Get<Label>("_noRightsLabel")) == 0);
+                Assert.Equal("Nimate pravice za uporabo tega programa.", window.Get<Label>("_noRightsLabel").Text);
             }
         }
 
@@ -140,8 +140,8 @@ namespace DorleFen.BirokratSyncAgent.Tests
                     return null;
                 });
 
-                window.WaitFor(() => window.Items("listBox2").Count == 2);
-                Assert.Equal(new[] { "1 - 2026-03-10", "2 - 2026-03-11" }, window.Items("listBox2"));
+                window.WaitFor(() => window.Items("_pendingExportsListBox").Count == 2);
+                Assert.Equal(new[] { "1 - 2026-03-10", "2 - 2026-03-11" }, window.Items("_pendingExportsListBox"));
                 Assert.Equal("Trgovina Novak: 26", window.Form.Text);
                 Assert.Equal("127.0.0.1,55432", File.ReadAllText(SqlServerFile));
             }
@@ -155,16 +155,16 @@ namespace DorleFen.BirokratSyncAgent.Tests
             using (var window = SignedIn())
             {
                 window.ChooseLicenceAndYear();
-                window.WaitFor(() => window.Items("listBox2").Count == 2);
+                window.WaitFor(() => window.Items("_pendingExportsListBox").Count == 2);
                 var token = JObject.Parse(File.ReadAllText(TokenFile));
                 var done = new StringContent("[{\"id\": 111, \"status\": \"TRANSFERRED\"}]", Encoding.UTF8, "application/json");
                 var request = new HttpRequestMessage(HttpMethod.Post, Service + "api/v1/licenses/1/integrations/birokrat/client/pending_exports/2/invoices/bulk_status_update/") { Content = done };
                 request.Headers.Add("Authorization", "Bearer " + token["access_token"]);
                 new HttpClient().SendAsync(request).Result.EnsureSuccessStatusCode();
 
-                window.Click("button1_Click_1");
+                window.Click("_refreshButton_Click");
 
-                window.WaitFor(() => window.Items("listBox2").Count == 2 && window.Get<List<Export>>("_pendingExports")[1].InvoicesCount == 0);
+                window.WaitFor(() => window.Items("_pendingExportsListBox").Count == 2 && window.Get<List<Export>>("_pendingExports")[1].InvoicesCount == 0);
             }
         }
 
@@ -178,7 +178,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
 
                 window.Click("_changeBusinessYearButton_Click");
                 window.WaitFor(() => window.Form.Text == "Izberi poslovno leto" && window.Get<ToolStripButton>("_changeLicenseButton").Visible);
-                window.Click("toolStripButton1_Click");
+                window.Click("_changeLicenseButton_Click");
                 window.WaitFor(() => ShowsLicences(window) && !window.Get<ToolStripButton>("_changeLicenseButton").Visible);
             }
         }

@@ -30,7 +30,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
         {
             var items = SentItems();
 
-            Window.WaitFor(() => Window.Get<ProgressBar>("progressBar1").Value == 55);
+            Window.WaitFor(() => Window.Get<ProgressBar>("_rowsProgressBar").Value == 55);
             var asked = Record()["posts"].Where(x => ((string)x["path"]).EndsWith("/items_bulk_statuses/")).Select(x => x["body"]["item_codes"].Count());
             Assert.Equal(new[] { 50, 5 }, asked);
             Assert.Equal(new[] { "A001", "A002", "A003", "A004", "A006" }, items.Keys.Where(x => !x.StartsWith("B")));

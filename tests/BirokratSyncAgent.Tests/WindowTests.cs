@@ -22,7 +22,7 @@ namespace DorleFen.BirokratSyncAgent.Tests
                     Assert.Equal(new Size(16, 16), window.Form.Icon.Size);
                     Assert.Equal(new[] { "Pomoč", "Zamenjava licence", "Zamenjava poslovnega leta", "Odjava" },
                         window.Get<ToolStrip>("toolStrip1").Items.OfType<ToolStripItem>().Where(x => x.Image != null).Select(x => x.Text));
-                    Assert.Contains(window.Form.Controls.Find("button4", true), x => x.Text == "PRIJAVA");
+                    Assert.Contains(window.Form.Controls.Find("_loginButton", true), x => x.Text == "PRIJAVA");
                     return null;
                 });
             }

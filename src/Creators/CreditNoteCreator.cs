@@ -26,32 +26,32 @@ namespace DorleFen.BirokratSyncAgent.Creators
         {
             var businessPartner = BusinessPartnerCreator.GetBusinessPartner(CodeTablesDb, invoiceData.BusinessPartner);
 
-            var MPO = "C";
-            var NadaljnaProdaja = 0;
-            var LastaPrevoza = false;
-            var prevozeno = "NORMAL";
-            Country VATCountry = null;
+            var mpo = "C";
+            var nadaljnaProdaja = 0;
+            var processExemptSupplyItemsWithVatExemptPercent = false;
+            var itemTemplate = InvoiceItemTemplate.NORMAL;
+            Country vatCountry = null;
 
             // Only the listed supply types are handled; any other value throws before anything is
             // inserted.
             switch (invoiceData.SupplyType)
             {
                 case "EXEMPT_SUPPLY":
-                    NadaljnaProdaja = 1;
-                    LastaPrevoza = true;
+                    nadaljnaProdaja = 1;
+                    processExemptSupplyItemsWithVatExemptPercent = true;
                     break;
                 case "SLO_ZDDV_76A":
-                    NadaljnaProdaja = 2;
-                    LastaPrevoza = true;
+                    nadaljnaProdaja = 2;
+                    processExemptSupplyItemsWithVatExemptPercent = true;
                     break;
                 case "DISTANCE_SALE":
-                    NadaljnaProdaja = 5;
-                    prevozeno = "DISTANCE_SALE";
-                    LastaPrevoza = true;
+                    nadaljnaProdaja = 5;
+                    itemTemplate = InvoiceItemTemplate.DISTANCE_SALE;
+                    processExemptSupplyItemsWithVatExemptPercent = true;
                     break;
                 case "UNION_SCHEME_OSS":
-                    NadaljnaProdaja = 8;
-                    VATCountry =
+                    nadaljnaProdaja = 8;
+                    vatCountry =
                         BirokratDatabaseHelpers.GetCountry(CodeTablesDb, invoiceData.VatCountry);
                     break;
                 case "GOODS_SUPPLY":
@@ -77,16 +77,16 @@ namespace DorleFen.BirokratSyncAgent.Creators
                 PartnerName = businessPartner.Name.TrimToLength(60),
                 PartnerAddress = businessPartner.Street.TrimToLength(32),
                 PartnerCity = businessPartner.City.TrimToLength(32),
-                MPO = MPO,
-                NadaljnaProdaja = NadaljnaProdaja,
+                MPO = mpo,
+                NadaljnaProdaja = nadaljnaProdaja,
                 ReferenceNumber = invoiceData.ReferenceNumber.TrimToLength(30),
-                Number = GenerateNextNumber<CreditNote>(MPO),
+                Number = GenerateNextNumber<CreditNote>(mpo),
                 Storno = 0,
                 VrstaDobropisa = 3,
                 Znesek = invoiceData.TotalWithTax * -1,
                 SuperRabat = 0,
                 Opomba = invoiceData.Number,
-                VATCountryCode = VATCountry?.Code
+                VATCountryCode = vatCountry?.Code
             };
 
             // The header is inserted first so its number exists before the lines that refer to it
@@ -98,22 +98,22 @@ namespace DorleFen.BirokratSyncAgent.Creators
             foreach (var item in invoiceData.InvoiceItems)
             {
                 ResponseDTOs.TaxRate taxRateForPosting;
-                decimal rra, rrb;
+                decimal totalPrice, priceWithoutTax;
 
                 // For these supply types the amount without tax is the reliable figure and the
                 // gross is rebuilt from the starting rate, e.g. 100 at 0.22 gives 122; otherwise
                 // the net is derived from the gross, 122 / 1.22 = 100.
-                if (LastaPrevoza)
+                if (processExemptSupplyItemsWithVatExemptPercent)
                 {
                     taxRateForPosting = item.StartingTaxRate;
-                    rrb = item.RealTotalPriceWithoutTax;
-                    rra = item.RealTotalPriceWithoutTax * (1 + taxRateForPosting.Value);
+                    priceWithoutTax = item.RealTotalPriceWithoutTax;
+                    totalPrice = item.RealTotalPriceWithoutTax * (1 + taxRateForPosting.Value);
                 }
                 else
                 {
                     taxRateForPosting = item.TaxRate;
-                    rra = item.RealTotalPriceWithTax;
-                    rrb = item.RealTotalPriceWithTax / (1 + taxRateForPosting.Value);
+                    totalPrice = item.RealTotalPriceWithTax;
+                    priceWithoutTax = item.RealTotalPriceWithTax / (1 + taxRateForPosting.Value);
                 }
 
                 var taxRateForItemMatching = taxRateForPosting;
@@ -133,14 +133,14 @@ namespace DorleFen.BirokratSyncAgent.Creators
                     taxRateForPosting = null;
                 }
 
-                var birokratItem = GetItem(prevozeno, item, taxRateForItemMatching, taxRateForPosting);
+                var birokratItem = GetItem(itemTemplate, item, taxRateForItemMatching, taxRateForPosting);
 
                 var taxRate = birokratItem.TaxRate;
 
                 // Under OSS the tax code and percent come from the VAT country's table instead of
                 // the matched item.
                 if (invoiceData.SupplyType == "UNION_SCHEME_OSS")
-                    taxRate = GetBirokratCountryTaxRate(CodeTablesDb, VATCountry, birokratItem, item.TaxRate);
+                    taxRate = GetBirokratCountryTaxRate(CodeTablesDb, vatCountry, birokratItem, item.TaxRate);
 
                 var creditNoteItem = new CreditNoteItem()
                 {
@@ -152,7 +152,7 @@ namespace DorleFen.BirokratSyncAgent.Creators
                     DodatniPopust2 = 0m,
                     DodatniPopust3 = 0m,
                     Quantity = item.Quantity * -1,
-                    MPO = "C",
+                    MPO = mpo,
                     NabavnaCena = 0m,
                     NeUpostevajZaDDV = 0,
                     OsnovniPopust = 0m,
@@ -161,8 +161,8 @@ namespace DorleFen.BirokratSyncAgent.Creators
                     SifraDavka = taxRate.Code,
                     Stevilka = creditNote.Number,
                     Zaporedje = index++,
-                    Znesek = rra * -1,
-                    ZnesekBrezDavka = rrb * -1
+                    Znesek = totalPrice * -1,
+                    ZnesekBrezDavka = priceWithoutTax * -1
                 };
 
                 creditNoteItem.RecNo = DocumentsDb.InsertWithInt32Identity(creditNoteItem);

@@ -44,7 +44,7 @@ namespace DorleFen.BirokratSyncAgent.Creators
             // number sequence.
             var mpo = "M" + businessUnitMapping.Code;
 
-            var businessParrner = BusinessPartnerCreator.GetBusinessPartner(CodeTablesDb,
+            var businessPartner = BusinessPartnerCreator.GetBusinessPartner(CodeTablesDb,
                 deliveryFormData.BusinessPartner);
 
             var pointOfSaleDocument = new PointOfSaleDocument
@@ -52,9 +52,9 @@ namespace DorleFen.BirokratSyncAgent.Creators
                 DateIssued = dateIssued.Date,
                 RecordEntryDate = DateTime.Now.ToString("ddMMyyHHmm"),
                 DeliveryFormAmount = deliveryFormData.TotalWithTax,
-                BusinessPartnerCode = businessParrner.Code,
+                BusinessPartnerCode = businessPartner.Code,
                 MPO = mpo,
-                BusinessPartnerName = businessParrner.Name,
+                BusinessPartnerName = businessPartner.Name,
                 DocumentNumber = GenerateNextPointOfSaleDeliveryFormNumber(mpo),
                 Time = dateIssued.ToString("HH:mm:ss"),
                 Znesek = deliveryFormData.TotalWithTax,
@@ -66,7 +66,7 @@ namespace DorleFen.BirokratSyncAgent.Creators
 
             foreach (var item in deliveryFormData.DeliveryFormItems)
             {
-                var birokratItem = GetItem("NORMAL", item, item.TaxRate, item.TaxRate);
+                var birokratItem = GetItem(InvoiceItemTemplate.NORMAL, item, item.TaxRate, item.TaxRate);
 
                 var pointOfSaleDocumentItem = new PointOfSaleDocumentItem
                 {

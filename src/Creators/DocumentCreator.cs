@@ -153,7 +153,7 @@ namespace DorleFen.BirokratSyncAgent.Creators
                 .OrderBy(x => x.DocumentNumber.Value)
                 .FirstOrDefault();
 
-            var newNumber = (long) -1;
+            var newNumber = -1L;
 
             if (lastPosDocument != null)
                 newNumber = lastPosDocument.DocumentNumber.Value - 1;
@@ -170,12 +170,12 @@ namespace DorleFen.BirokratSyncAgent.Creators
 
             var taxRatePercent = taxRate.Value * 100;
 
-            var office =
+            var countryTaxRate =
                 taxRateForVatCountry.SingleOrDefault(x => x.Percent == taxRatePercent);
 
             // Abort throws, Retry looks again, and Ignore returns null, which leaves the caller
             // with no tax rate.
-            if (office == null)
+            if (countryTaxRate == null)
             {
                 var result = MessageBox.Show($"V šifrantu ne obstaja tuja davčna stopnja:" + Environment.NewLine +
                                              $"Šifra države: {vatCountry.Code}" + Environment.NewLine +
@@ -192,7 +192,7 @@ namespace DorleFen.BirokratSyncAgent.Creators
                 
             }
 
-            return office;
+            return countryTaxRate;
         }
     }
 }

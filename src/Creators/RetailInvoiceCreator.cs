@@ -37,12 +37,12 @@ namespace DorleFen.BirokratSyncAgent.Creators
         public RetailInvoice CreateInvoice(DailyTotal dailyTotal, DateTime? vatDate = null)
         {
             var invoiceDate      = dailyTotal.DateIssuedUtc.FromUtcDateTime();
-            var dailyTotalItems  = dailyTotal.DailyTotalItems.Sum(x => x.RealTotalPriceWithTax);
-            var dailyTotalValue  = dailyTotal.DailyTotalPayments.Sum(x => x.Amount);
+            var itemsTotal       = dailyTotal.DailyTotalItems.Sum(x => x.RealTotalPriceWithTax);
+            var paymentsTotal    = dailyTotal.DailyTotalPayments.Sum(x => x.Amount);
 
             // Exact decimal comparison with no tolerance: items summing to 10.00 against payments
             // of 9.99 stops the run before anything is inserted.
-            if (dailyTotalItems != dailyTotalValue)
+            if (itemsTotal != paymentsTotal)
                 throw new Exception("Sum of daily total items != sum of payments");
 
             this._businessUnitMappings.TryGetValue(dailyTotal.BusinessUnitId, out var businessUnitMapping);
@@ -61,7 +61,7 @@ namespace DorleFen.BirokratSyncAgent.Creators
                 RecordEntryDate = DateTime.Now.ToString("ddMMyyHHmm"),
                 VatDate     = vatDate ?? invoiceDate.Date,
                 Number      = GenerateNextNumber<RetailInvoice>(mpo),
-                Znesek      = dailyTotalItems,
+                Znesek      = itemsTotal,
                 MPO         = mpo,
                 OriginalDocumentNumber = dailyTotal.Number.TrimToLength(10)
             };

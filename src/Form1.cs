@@ -66,16 +66,16 @@ namespace DorleFen.BirokratSyncAgent
         {
             get
             {
-                var tokenFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..", "sql_server_name.txt");
-                if (File.Exists(tokenFilePath))
+                var sqlServerNameFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..", "sql_server_name.txt");
+                if (File.Exists(sqlServerNameFilePath))
                 {
-                    return File.ReadAllText(tokenFilePath);
+                    return File.ReadAllText(sqlServerNameFilePath);
                 }
 
-                tokenFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DorleFen", "sql_server_name.txt");
-                if (File.Exists(tokenFilePath))
+                sqlServerNameFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "DorleFen", "sql_server_name.txt");
+                if (File.Exists(sqlServerNameFilePath))
                 {
-                    var sqlServerName = File.ReadAllText(tokenFilePath);
+                    var sqlServerName = File.ReadAllText(sqlServerNameFilePath);
                     this.SqlServerName = sqlServerName;
 
                     return sqlServerName;
@@ -87,8 +87,8 @@ namespace DorleFen.BirokratSyncAgent
             // ApplicationData copy.
             set
             {
-                var tokenFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..", "sql_server_name.txt");
-                File.WriteAllText(tokenFilePath, value);
+                var sqlServerNameFilePath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "..", "sql_server_name.txt");
+                File.WriteAllText(sqlServerNameFilePath, value);
             }
         }
         /// <summary>
@@ -277,11 +277,6 @@ namespace DorleFen.BirokratSyncAgent
                     }
                 }
 
-                if (isRetry)
-                {
-                    throw;
-                }
-
                 throw;
             }
         }
@@ -453,14 +448,12 @@ namespace DorleFen.BirokratSyncAgent
 
             try
             {
-                var licenses = await this.MakeRequest<List<License>>(
+                this._licenses = await this.MakeRequest<List<License>>(
                     new RequestParameters
                     {
                         EndPoint = "integrations/birokrat/client/licenses/",
                         RequestMethod = "GET",
                     });
-
-                this._licenses = licenses;
 
                 this._licencesListBox.BringToFront();
                 this._licencesListBox.Items.Clear();
@@ -515,14 +508,12 @@ namespace DorleFen.BirokratSyncAgent
 
             this.CenterToScreen();
 
-            var businessYears = await this.MakeRequest<List<BusinessYear>>(
+            this._businessYears = await this.MakeRequest<List<BusinessYear>>(
                     new RequestParameters()
                     {
                         EndPoint = $"licenses/{_selectedLicense.Id}/integrations/birokrat/client/business_years/",
                         RequestMethod = "GET",
                     });
-
-            this._businessYears = businessYears;
 
             this._businessYearsListBox.Items.Clear();
             this._businessYearsListBox.Items.AddRange(this._businessYears.Cast<object>().ToArray());
@@ -583,14 +574,12 @@ namespace DorleFen.BirokratSyncAgent
 
         private async Task GetPendingExports()
         {
-            var pendingExports = await this.MakeRequest<List<Export>>(
+            this._pendingExports = await this.MakeRequest<List<Export>>(
                 new RequestParameters
                 {
                     EndPoint = $"licenses/{_selectedLicense.Id}/integrations/birokrat/client/business_years/{_selectedBusinessYear.Id}/pending_exports/",
                     RequestMethod = "GET",
                 });
-
-            this._pendingExports = pendingExports;
 
             this._pendingExportsListBox.Items.Clear();
             this._pendingExportsListBox.Items.AddRange(this._pendingExports.Cast<object>().ToArray());
@@ -979,7 +968,7 @@ namespace DorleFen.BirokratSyncAgent
 
                             // A partner that cannot be resolved gives null here. The closing is
                             // then written with an empty partner name and code instead of failing.
-                            var item = businessPartnerCreator.GetBusinessPartner(codeTablesDb, bankStatementEntryClosing.BusinessPartner);
+                            var businessPartner = businessPartnerCreator.GetBusinessPartner(codeTablesDb, bankStatementEntryClosing.BusinessPartner);
 
                             // A Direction of "CREDIT" fills VDobro and "DEBIT" fills VBreme; any
                             // other value leaves both null. The event code must parse as an
@@ -990,9 +979,9 @@ namespace DorleFen.BirokratSyncAgent
                                 Banka = bankAccountMappings[bankStatementEntryClosing.BankAccountId],
                                 Datum = Convert.ToDateTime(bankStatementEntryClosing.BookingDate).Date,
                                 DatumVnosa = DateTime.Now.ToString("ddMMyyHHmm"),
-                                ImePartnerja = item?.Name,
+                                ImePartnerja = businessPartner?.Name,
                                 JeZR = -1,
-                                SifraPartnerja = item?.Code,
+                                SifraPartnerja = businessPartner?.Code,
                                 SIT = -1,
                                 VDobro = bankStatementEntryClosing.Direction == "CREDIT"
                                     ? bankStatementEntryClosing.Amount
@@ -1004,8 +993,7 @@ namespace DorleFen.BirokratSyncAgent
                                 Notes = bankStatementEntryClosing.Notes,
                             };
 
-                            var recNo = await closingsDb.InsertWithInt32IdentityAsync(insertRow);
-                            insertRow.RecNo = recNo;
+                            insertRow.RecNo = await closingsDb.InsertWithInt32IdentityAsync(insertRow);
 
                             statusUpdates.Add(new ExportRowStatusUpdate
                             {
@@ -1188,7 +1176,7 @@ namespace DorleFen.BirokratSyncAgent
 
                             // Unlike bank statement closings, the result is dereferenced directly,
                             // so every payment must resolve to a partner.
-                            var item = businessPartnerCreator.GetBusinessPartner(codeTablesDb, row.BusinessPartner);
+                            var businessPartner = businessPartnerCreator.GetBusinessPartner(codeTablesDb, row.BusinessPartner);
 
                             // OznakaLeta carries the year only for invoices from another year.
                             // Example: selected year A, invoice year B gives "B"; invoice year A,
@@ -1198,8 +1186,8 @@ namespace DorleFen.BirokratSyncAgent
                                 Banka = paymentTypeMapping.BankCode,
                                 Datum = row.Timestamp.FromUtcDateTime().Date,
                                 DatumVnosa = DateTime.Now.ToString("ddMMyyHHmm"),
-                                ImePartnerja = item.Name,
-                                SifraPartnerja = item.Code,
+                                ImePartnerja = businessPartner.Name,
+                                SifraPartnerja = businessPartner.Code,
                                 JeZR = paymentTypeMapping.IsBankTransfer ? -1 : 0,
                                 SIT = -1,
                                 OznakaLeta = invoiceBusinessYearCode != _selectedBusinessYear.Code ? invoiceBusinessYearCode : null,
@@ -1209,8 +1197,7 @@ namespace DorleFen.BirokratSyncAgent
                                 VrstaDogodka = eventCode,
                             };
 
-                            var recNo = await closingsDb.InsertWithInt32IdentityAsync(insertRow);
-                            insertRow.RecNo = recNo;
+                            insertRow.RecNo = await closingsDb.InsertWithInt32IdentityAsync(insertRow);
 
                             statusUpdates.Add(new ExportRowStatusUpdate
                             {
@@ -1431,15 +1418,15 @@ namespace DorleFen.BirokratSyncAgent
                                 eventCode = invoiceBusinessYearCode == _selectedBusinessYear.Code ? 1 : 3;
                             }
 
-                            var item = businessPartnerCreator.GetBusinessPartner(codeTablesDb, row.BusinessPartner);
+                            var businessPartner = businessPartnerCreator.GetBusinessPartner(codeTablesDb, row.BusinessPartner);
 
                             var insertRow = new BankaZR
                             {
                                 Banka = paymentTypeMapping.BankCode,
                                 Datum = row.Timestamp.FromUtcDateTime().Date,
                                 DatumVnosa = DateTime.Now.ToString("ddMMyyHHmm"),
-                                ImePartnerja = item.Name,
-                                SifraPartnerja = item.Code,
+                                ImePartnerja = businessPartner.Name,
+                                SifraPartnerja = businessPartner.Code,
                                 JeZR = paymentTypeMapping.IsBankTransfer ? -1 : 0,
                                 SIT = -1,
                                 OznakaLeta = invoiceBusinessYearCode != _selectedBusinessYear.Code ? invoiceBusinessYearCode : null,
@@ -1449,8 +1436,7 @@ namespace DorleFen.BirokratSyncAgent
                                 VrstaDogodka = eventCode,
                             };
 
-                            var recNo = await closingsDb.InsertWithInt32IdentityAsync(insertRow);
-                            insertRow.RecNo = recNo;
+                            insertRow.RecNo = await closingsDb.InsertWithInt32IdentityAsync(insertRow);
 
                             statusUpdates.Add(new ExportRowStatusUpdate
                             {
@@ -1671,16 +1657,16 @@ namespace DorleFen.BirokratSyncAgent
                         itemBulkCreateUpdate.Active &= prices.Any();
 
                         // Codes the server returned no status for are treated as inactive.
-                        if (!itemActiveStatuses.TryGetValue(dbItem.Code, out var item))
+                        if (!itemActiveStatuses.TryGetValue(dbItem.Code, out var activeOnServer))
                         {
-                            item = false;
+                            activeOnServer = false;
                         }
 
                         // An item goes out if the server has it active or it carries at least one
                         // price. Example: an active server item with no prices is sent with Active
                         // false and an empty price list. An unknown item with no prices is
                         // skipped.
-                        if (item || prices.Count != 0)
+                        if (activeOnServer || prices.Count != 0)
                         {
                             itemBulkCreateUpdate.Prices = prices.Values.ToList();
 
